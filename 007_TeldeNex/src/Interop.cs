@@ -14,6 +14,44 @@ namespace TeldeNex
     [ComImport, Guid("6321B515-C02C-403F-970B-96F9993E2FDA"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeLibType(TypeLibTypeFlags.FDispatchable)]
     public interface _DZenlano
     {
+        [DispId(1)]
+        bool dev_status { get; set; }
+        [DispId(3)]
+        short register_capture_count { get; set; }
+        [DispId(4)]
+        short register_capture_index { get; set; }
+        [DispId(5)]
+        short img_height { get; set; }
+        [DispId(6)]
+        short img_width { get; set; }
+        [DispId(7)]
+        short dev_count { get; set; }
+        [DispId(8)]
+        short dev_index { get; set; }
+        [DispId(9)]
+        string dev_sn { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
+        [DispId(10)]
+        string dev_version { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
+        [DispId(11)]
+        string engine_version { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
+        [DispId(12)]
+        short work_mode { get; set; }
+        [DispId(13)]
+        short max_template_len { get; set; }
+        [DispId(14)]
+        short ver_level { get; set; }
+        [DispId(15)]
+        short iden_level { get; set; }
+        [DispId(16)]
+        string reg_filename { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
+        [DispId(17)]
+        string ver_filename { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
+        [DispId(48)]
+        short engine_status { get; set; }
+        [DispId(52)]
+        string dev_versionExt { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
+        [DispId(55)]
+        bool op_in_from_file { get; set; }
         /// <summary>
         /// DispId -552 is the standard OLE dispatch id for AboutBox, so it is negative by design
         /// and must not be renumbered.

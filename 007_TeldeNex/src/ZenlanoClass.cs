@@ -18,6 +18,63 @@ namespace TeldeNex
     [ComSourceInterfaces("TeldeNex._DZenlanoEvents\0\0")]
     public class ZenlanoClass : _DZenlano, Zenlano, _DZenlanoEvents_Event
     {
+        /// <summary>⌨Dispid 1, 命名 dev_status ⌨ Property</summary>
+        [DispId(1)]
+        public virtual extern bool dev_status { get; set; }
+        /// <summary>⌨Dispid 3, 命名 register_capture_count ⌨ Property</summary>
+        [DispId(3)]
+        public virtual extern short register_capture_count { get; set; }
+        /// <summary>⌨Dispid 4, 命名 register_capture_index ⌨ Property</summary>
+        [DispId(4)]
+        public virtual extern short register_capture_index { get; set; }
+        /// <summary>⌨Dispid 5, 命名 img_height ⌨ Property</summary>
+        [DispId(5)]
+        public virtual extern short img_height { get; set; }
+        /// <summary>⌨Dispid 6, 命名 img_width ⌨ Property</summary>
+        [DispId(6)]
+        public virtual extern short img_width { get; set; }
+        /// <summary>⌨Dispid 7, 命名 dev_count ⌨ Property</summary>
+        [DispId(7)]
+        public virtual extern short dev_count { get; set; }
+        /// <summary>⌨Dispid 8, 命名 dev_index ⌨ Property</summary>
+        [DispId(8)]
+        public virtual extern short dev_index { get; set; }
+        /// <summary>⌨Dispid 9, 命名 dev_sn ⌨ Property</summary>
+        [DispId(9)]
+        public virtual extern string dev_sn { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
+        /// <summary>⌨Dispid 10, 命名 dev_version ⌨ Property</summary>
+        [DispId(10)]
+        public virtual extern string dev_version { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
+        /// <summary>⌨Dispid 11, 命名 engine_version ⌨ Property</summary>
+        [DispId(11)]
+        public virtual extern string engine_version { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
+        /// <summary>⌨Dispid 12, 命名 work_mode ⌨ Property</summary>
+        [DispId(12)]
+        public virtual extern short work_mode { get; set; }
+        /// <summary>⌨Dispid 13, 命名 max_template_len ⌨ Property</summary>
+        [DispId(13)]
+        public virtual extern short max_template_len { get; set; }
+        /// <summary>⌨Dispid 14, 命名 ver_level ⌨ Property</summary>
+        [DispId(14)]
+        public virtual extern short ver_level { get; set; }
+        /// <summary>⌨Dispid 15, 命名 iden_level ⌨ Property</summary>
+        [DispId(15)]
+        public virtual extern short iden_level { get; set; }
+        /// <summary>⌨Dispid 16, 命名 reg_filename ⌨ Property</summary>
+        [DispId(16)]
+        public virtual extern string reg_filename { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
+        /// <summary>⌨Dispid 17, 命名 ver_filename ⌨ Property</summary>
+        [DispId(17)]
+        public virtual extern string ver_filename { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
+        /// <summary>⌨Dispid 48, 命名 engine_status ⌨ Property</summary>
+        [DispId(48)]
+        public virtual extern short engine_status { get; set; }
+        /// <summary>⌨Dispid 52, 命名 dev_versionExt ⌨ Property</summary>
+        [DispId(52)]
+        public virtual extern string dev_versionExt { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
+        /// <summary>⌨Dispid 55, 命名 op_in_from_file ⌨ Property</summary>
+        [DispId(55)]
+        public virtual extern bool op_in_from_file { get; set; }
         /// <summary>⌨Dispid -552, 命名 AboutBox ⌨ Method</summary>
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(-552)]
         public virtual extern void AboutBox();

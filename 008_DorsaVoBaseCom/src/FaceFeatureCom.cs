@@ -117,6 +117,29 @@ namespace DorsaVo.BaseCom
         }
 
         /// <summary>
+        /// Lowest similarity score, from HWCompareFeature, at which two faces count as the same
+        /// person.
+        /// </summary>
+        const float CompareThreshold = 0.8f;
+
+        /// <summary>
+        /// Compares two features from GetFaceFeature through the SDK; a missing feature, or one
+        /// of another size, never matches.
+        /// </summary>
+        public unsafe static bool Compare(Byte[] feature1, Byte[] feature2)
+        {
+            if (feature1 == null || feature2 == null || feature1.Length != featureSize || feature2.Length != featureSize)
+                return false;
+            float score;
+            fixed (byte* f1 = feature1, f2 = feature2)
+            {
+                if (HWFRSDK.HWCompareFeature(frHandle, f1, f2, out score) != HWFRSDK.HWRESULT.S_OK)
+                    return false;
+            }
+            return score >= CompareThreshold;
+        }
+
+        /// <summary>
         /// copies the image data into a new buffer without row padding
         /// </summary>
         unsafe static private void moveImage(
