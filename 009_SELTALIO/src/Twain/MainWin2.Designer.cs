@@ -1,6 +1,6 @@
 namespace Twain
 {
-    partial class MainWin2
+    partial class MainWin
     {
         /// <summary>
         /// 必需的设计器变量。
@@ -272,7 +272,7 @@ namespace Twain
             this.tsmiCmsDClearP.Size = new System.Drawing.Size(148, 22);
             this.tsmiCmsDClearP.Text = "清除列表(&C)";
             // 
-            // MainWin2
+            // MainWin
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;

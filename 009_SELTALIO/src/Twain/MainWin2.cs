@@ -6,13 +6,13 @@ using System.Windows.Forms;
 
 namespace Twain
 {
-    public partial class MainWin2 : Form
+    public partial class MainWin : Form
     {
         public List<DorsaVo.BaseCom.Model.BaseDataModel> DocumentList;
         public bool IsComplete = false;
         private Twain.MyControls.ImgDealControl imgDealControl;
         private Twain.MyControls.Twain twain;
-        public MainWin2()
+        public MainWin()
         {
             InitializeComponent();
             this.Load += MainWin_Load;

@@ -1043,8 +1043,8 @@ namespace SELTALIO.Win
             {
                 return "";
             }
-            Twain.MainWin3 frm = new Twain.MainWin3();
-            frm.Document = datas[0];
+            Twain.MainWin frm = new Twain.MainWin();
+            frm.DocumentList = datas.GetRange(0, 1);
             frm.ShowDialog();
             bool iscomplete = frm.IsComplete;
             frm.Dispose();
@@ -1063,7 +1063,7 @@ namespace SELTALIO.Win
                 return "";
             }
             Twain.MainWin frm = new Twain.MainWin();
-            frm.Document = datas[0];
+            frm.DocumentList = datas.GetRange(0, 1);
             frm.ShowDialog();
             bool iscomplete = frm.IsComplete;
             frm.Dispose();

@@ -1,0 +1,4 @@
+// FormImgRotation names this namespace in a using-line; nothing of it is used.
+namespace SELTALIO.BaseToolFuntion
+{
+}
