@@ -183,7 +183,9 @@ public class BaseComTests
         bool ran = false;
         Assert.True(SysTools.AppSysInit(() => { Thread.Sleep(200); ran = true; }));
         Assert.True(ran);
-        InvalidOperationException error = Assert.Throws<InvalidOperationException>(() => SysTools.AppSysInit(() => { throw new InvalidOperationException("boom"); }));
+        // The work starts once a form is open; with other forms open it starts at once, so it
+        // waits a little here for the splash to be up.
+        InvalidOperationException error = Assert.Throws<InvalidOperationException>(() => SysTools.AppSysInit(() => { Thread.Sleep(300); throw new InvalidOperationException("boom"); }));
         Assert.Equal("boom", error.Message);
     }
 }

@@ -59,3 +59,125 @@ static class TestSupport
         return bmp;
     }
 }
+
+/// <summary>
+/// The program's UI thread for the tests: one thread with a message loop, on which every test of
+/// the main window runs, so dialogs and Invoke behave as in the program.
+/// </summary>
+static class Ui
+{
+    private static Form host;
+    private static SELTALIO.Win.MainWin win;
+
+    [System.Runtime.InteropServices.DllImport("libc")]
+    private static extern void _exit(int status);
+
+    /// <summary>
+    /// The main window's file listener thread, when Mono aborts it at exit, reports through the
+    /// window, whose thread has ended, and waits forever; the program never meets this because
+    /// closing its window ends the process. So the test run ends the process the same way, with
+    /// the runner's exit code, once the runner is done.
+    /// </summary>
+    static Ui()
+    {
+        AppDomain.CurrentDomain.ProcessExit += (s, e) => _exit(Environment.ExitCode);
+    }
+
+    /// <summary>Runs the action on the UI thread and passes its exception on.</summary>
+    public static void Run(Action action)
+    {
+        if (host == null)
+        {
+            ManualResetEvent ready = new ManualResetEvent(false);
+            Thread thread = new Thread(() =>
+            {
+                host = new Form();
+                IntPtr handle = host.Handle;
+                ready.Set();
+                Application.Run();
+            }) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            ready.WaitOne();
+        }
+        Exception error = null;
+        host.Invoke((Action)(() =>
+        {
+            try { action(); }
+            catch (Exception ex) { error = ex; }
+        }));
+        if (error != null)
+            System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+    }
+
+    /// <summary>
+    /// The main window as Program starts it, with config.txt beside the program; shown once and
+    /// never closed (closing it ends the process).
+    /// </summary>
+    public static SELTALIO.Win.MainWin Win
+    {
+        get
+        {
+            if (win == null)
+            {
+                SELTALIO.Win.Config.Load(Path.Combine(Application.StartupPath, "config.txt"));
+                win = new SELTALIO.Win.MainWin();
+                win.Show();
+                TestSupport.PumpUntil(() => win.getLocalUrl("x").StartsWith("http"));
+            }
+            return win;
+        }
+    }
+
+    /// <summary>
+    /// Runs act on the next shown form that matches, from the UI thread's message loop: the way
+    /// to answer a modal dialog that the code under test opens.
+    /// </summary>
+    public static void OnDialog(Func<Form, bool> match, Action<Form> act)
+    {
+        System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+        Stopwatch watch = Stopwatch.StartNew();
+        timer.Tick += (s, e) =>
+        {
+            foreach (Form f in Application.OpenForms)
+            {
+                if (f.Visible && f != host && f != win && match(f))
+                {
+                    timer.Dispose();
+                    act(f);
+                    return;
+                }
+            }
+            if (watch.ElapsedMilliseconds > 20000)
+                timer.Dispose();
+        };
+        timer.Start();
+    }
+
+    public static void OnDialog<T>(Action<T> act) where T : Form
+    {
+        OnDialog(f => f is T, f => act((T)f));
+    }
+
+    /// <summary>Answers the next message box and returns nothing; its text lands in the list.</summary>
+    public static void AnswerMessageBox(DialogResult answer, System.Collections.Generic.List<string> texts = null)
+    {
+        OnDialog(f => f.GetType().Name == "MessageBoxForm", f =>
+        {
+            if (texts != null)
+                texts.Add(MessageText(f));
+            f.DialogResult = answer;
+        });
+    }
+
+    public static string MessageText(Form messageBox)
+    {
+        return (string)messageBox.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(messageBox);
+    }
+
+    /// <summary>Clicks the named button of the form.</summary>
+    public static void Click(Control form, string name)
+    {
+        ((Button)form.Controls.Find(name, true)[0]).PerformClick();
+    }
+}
