@@ -175,6 +175,36 @@ static class Ui
         return (string)messageBox.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(messageBox);
     }
 
+    /// <summary>Runs act from the message loop once the condition holds.</summary>
+    public static void When(Func<bool> condition, Action act)
+    {
+        System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+        Stopwatch watch = Stopwatch.StartNew();
+        timer.Tick += (s, e) =>
+        {
+            if (condition())
+            {
+                timer.Dispose();
+                act();
+            }
+            else if (watch.ElapsedMilliseconds > 20000)
+                timer.Dispose();
+        };
+        timer.Start();
+    }
+
+    /// <summary>A private field of a form, as its designer named it.</summary>
+    public static T Field<T>(object owner, string name)
+    {
+        return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
+    }
+
+    /// <summary>Clicks the named menu item of the form.</summary>
+    public static void Menu(object form, string name)
+    {
+        Field<ToolStripMenuItem>(form, name).PerformClick();
+    }
+
     /// <summary>Clicks the named button of the form.</summary>
     public static void Click(Control form, string name)
     {

@@ -709,9 +709,9 @@ namespace Twain.MyControls
             // The path is returned at once; the PNG is written on a background thread from the
             // copy, so the caller may keep changing or disposing img.
             string dir = Application.StartupPath;                 //缓存目录
-            dir = dir + "\\temps\\imgdealtemp\\";                   //缓存相应对象目录
+            dir = System.IO.Path.Combine(dir, "temps", "imgdealtemp");                   //缓存相应对象目录
             // A GUID name keeps every history file distinct; no extension is added.
-            string file = dir + Guid.NewGuid();                        //目标文件名字
+            string file = System.IO.Path.Combine(dir, Guid.NewGuid().ToString());                        //目标文件名字
 
             //后台保持在磁盘
             Thread thSave = new Thread(new ParameterizedThreadStart(ImgDealSaveTempThread));

@@ -645,8 +645,8 @@ namespace Twain.MyControls
                 }
 
                 string dir = Application.StartupPath;                 //缓存目录
-                dir = dir + "\\temps\\imgdealtemp\\";                   //缓存相应对象目录
-                string file = dir + Guid.NewGuid();                        //目标文件名字
+                dir = System.IO.Path.Combine(dir, "temps", "imgdealtemp");                   //缓存相应对象目录
+                string file = System.IO.Path.Combine(dir, Guid.NewGuid().ToString());                        //目标文件名字
                 // Saved on this thread right away; the file belongs to the Paste1 entry and is
                 // deleted with it.
                 clipImg.Save(file, ImageFormat.Png);
