@@ -114,7 +114,7 @@ namespace FastReport
                         if (t == null || !t.Columns.Contains(column) || t.Rows.Count == 0)
                             return m.Value;
                         object value = t.Rows[t == table ? r : 0][column];
-                        return value is byte[] ? Convert.ToBase64String((byte[])value) : Convert.ToString(value);
+                        return value is byte[] ? "[image: " + ((byte[])value).Length + " bytes]" : Convert.ToString(value);
                     });
                     blocks.Add(filled);
                 }
