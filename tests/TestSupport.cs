@@ -103,7 +103,8 @@ static class Ui
         Exception error = null;
         host.Invoke((Action)(() =>
         {
-            try { action(); }
+            // The window first: its start clears temps/, where the tests keep local files.
+            try { Win.Activate(); action(); }
             catch (Exception ex) { error = ex; }
         }));
         if (error != null)
