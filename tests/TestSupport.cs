@@ -194,6 +194,27 @@ static class Ui
         timer.Start();
     }
 
+    /// <summary>Runs the steps from the message loop, one every interval, as a person would.</summary>
+    public static void Steps(int intervalMs, params Action[] steps)
+    {
+        System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = intervalMs };
+        int next = 0;
+        timer.Tick += (s, e) =>
+        {
+            if (next == steps.Length - 1)
+                timer.Dispose();
+            steps[next++]();
+        };
+        timer.Start();
+    }
+
+    /// <summary>The steps of a finger put on the sensor of the device folder and lifted.</summary>
+    public static Action[] Press(string devices, System.Drawing.Bitmap finger)
+    {
+        string path = Path.Combine(devices, "finger.bmp");
+        return new Action[] { () => finger.Save(path, System.Drawing.Imaging.ImageFormat.Bmp), () => File.Delete(path) };
+    }
+
     /// <summary>A private field of a form, as its designer named it.</summary>
     public static T Field<T>(object owner, string name)
     {
