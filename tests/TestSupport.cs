@@ -93,6 +93,7 @@ static class Ui
             {
                 host = new Form();
                 IntPtr handle = host.Handle;
+                CloseForgottenMessageBoxes();
                 ready.Set();
                 Application.Run();
             }) { IsBackground = true };
@@ -109,6 +110,33 @@ static class Ui
         }));
         if (error != null)
             System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+    }
+
+    /// <summary>
+    /// A message box that no test answers within 15 seconds is cancelled, so a test that meets
+    /// one it did not expect fails instead of hanging the run.
+    /// </summary>
+    private static void CloseForgottenMessageBoxes()
+    {
+        System.Collections.Generic.Dictionary<Form, Stopwatch> seen = new System.Collections.Generic.Dictionary<Form, Stopwatch>();
+        System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 500 };
+        timer.Tick += (s, e) =>
+        {
+            foreach (Form f in Application.OpenForms)
+            {
+                if (!f.Visible || f.GetType().Name != "MessageBoxForm")
+                    continue;
+                if (!seen.ContainsKey(f))
+                    seen[f] = Stopwatch.StartNew();
+                else if (seen[f].ElapsedMilliseconds > 15000)
+                {
+                    seen.Remove(f);
+                    f.DialogResult = DialogResult.Cancel;
+                    return;
+                }
+            }
+        };
+        timer.Start();
     }
 
     /// <summary>

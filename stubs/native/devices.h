@@ -14,4 +14,29 @@ static int device_path(char *out, size_t size, const char *name)
     snprintf(out, size, "%s/%s", dir, name);
     return 1;
 }
+
+/* The folder this process loaded the named library from (read from /proc/self/maps). */
+__attribute__((unused)) static int library_dir(char *out, size_t size, const char *lib)
+{
+    char line[4608];
+    FILE *maps = fopen("/proc/self/maps", "r");
+    int found = 0;
+    if (maps == NULL)
+        return 0;
+    while (!found && fgets(line, sizeof line, maps)) {
+        char *path = strchr(line, '/');
+        char *slash;
+        if (path == NULL)
+            continue;
+        path[strcspn(path, "\n")] = '\0';
+        slash = strrchr(path, '/');
+        if (strcmp(slash + 1, lib) == 0) {
+            *slash = '\0';
+            snprintf(out, size, "%s", path);
+            found = 1;
+        }
+    }
+    fclose(maps);
+    return found;
+}
 #endif

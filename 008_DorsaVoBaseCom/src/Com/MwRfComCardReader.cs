@@ -447,7 +447,7 @@ namespace DorsaVo.BaseCom.Com
             {
                 return;
             }
-            int icSectors = (icLength + 4 - 1) / 4;
+            int icSectors = (icLength + 3 - 1) / 3;
             int dataIndex = 0;
             for (int i = 0; i < icSectors; i++)
             {
