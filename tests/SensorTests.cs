@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DorsaVo.BaseCom;
+using DorsaVo.BaseCom.Control;
+using DorsaVo.BaseCom.Model;
+using DorsaVo.BaseCom.Util;
+using SELTALIO.Win;
+using SELTALIO.Win.BLL;
+using Xunit;
+
+/// <summary>Capture-window camera, fingerprint sensors "02" and "03", face SDK and window calls on the native stand-ins.</summary>
+public class SensorTests
+{
+    static readonly Bitmap Finger = TestSupport.Pattern(Color.Black, 50), Other = TestSupport.Pattern(Color.Black, 23);
+
+    static string Status(Form dialog)
+    {
+        return dialog.Controls.OfType<ZhiWenYi_Base>().Single().Controls.Find("labGetStatus", true)[0].Text;
+    }
+
+    static Action[] Presses(string devices, params object[] fingersThenAct)
+    {
+        List<Action> steps = new List<Action>();
+        foreach (object o in fingersThenAct)
+        {
+            if (o is Bitmap)
+            {
+                // The sensors look every half second: a press lasts a second.
+                Action[] press = Ui.Press(devices, (Bitmap)o);
+                steps.Add(press[0]);
+                steps.Add(() => { });
+                steps.Add(press[1]);
+                steps.Add(() => { });
+            }
+            else
+                steps.Add((Action)o);
+        }
+        return steps.ToArray();
+    }
+
+    [Fact]
+    public void CaptureCamera_TakesThePhotoOfTheDefaultCameraType()
+    {
+        string devices = TestSupport.NewDeviceDir();
+        Directory.CreateDirectory(Path.Combine(devices, "camera"));
+        TestSupport.Pattern(Color.Red, 8, 320, 240).Save(Path.Combine(devices, "camera", "a.jpg"), ImageFormat.Jpeg);
+        Ui.Run(() =>
+        {
+            Config.config.zpsxt_type = "1";
+            Ui.OnDialog<GetSfzPhoto2>(f => Ui.Click(f, "btnOK"));
+            BaseDataModel photo = WebTools.ConvertFromJsonStr(Ui.Win.getSfzPhoto())[0];
+            using (Bitmap img = (Bitmap)FileTools.ImageFromFile(UploadUtil.GetLocalFileName(photo.GetValueStr("photo_local_id"))))
+                Assert.True(img.GetPixel(3, 120).R > 200 && img.GetPixel(3, 120).G < 80);
+
+            Ui.OnDialog<GetKsZW2>(f => Ui.Steps(300, Presses(devices, Finger, Finger, Finger, (Action)(() => Ui.Click(f, "btnOK")))));
+            BaseDataModel data = WebTools.ConvertFromJsonStr(Ui.Win.getKsZW())[0];
+            Assert.True(File.Exists(UploadUtil.GetLocalFileName(data.GetValueStr("sf_photo_local_id"))));
+            Assert.Equal("01", data.GetValueStr("sbnum"));
+            Config.config.zpsxt_type = Config.config.Model["zpsxt_type"];
+        });
+    }
+
+    [Fact]
+    public void Sensor03_EnrolsOverThreeReadingsStartingOverAfterAMismatchThenVerifies()
+    {
+        string devices = TestSupport.NewDeviceDir();
+        Ui.Run(() =>
+        {
+            List<string> seen = new List<string>();
+            Ui.OnDialog<GetZW>(f => Ui.Steps(250, Presses(devices, Finger, Other, (Action)(() => seen.Add(Status(f))),
+                Finger, Finger, Finger, (Action)(() => { seen.Add(Status(f)); Ui.Click(f, "btnOK"); }))));
+            BaseDataModel data = WebTools.ConvertFromJsonStr(Ui.Win.getZW("03"))[0];
+            Assert.Equal(new[] { "比对失败", "已获取" }, seen);
+            Assert.Equal("03", data.GetValueStr("sbnum"));
+            string zw = data.GetValueStr("zw");
+
+            List<string> results = new List<string>();
+            Ui.OnDialog<GetZW>(f => Ui.Steps(250, Presses(devices, Finger, (Action)(() => results.Add(Status(f))), Other, (Action)(() => { results.Add(Status(f)); Ui.Click(f, "btnOK"); }))));
+            Ui.Win.checkZW("03", zw);
+            Assert.Equal(new[] { "比对成功", "比对失败" }, results);
+        });
+    }
+
+    [Fact]
+    public void Sensor02_EnrolsAndVerifies()
+    {
+        string devices = TestSupport.NewDeviceDir();
+        Ui.Run(() =>
+        {
+            Ui.OnDialog<GetZW>(f => Ui.Steps(250, Presses(devices, Finger, Finger, Finger, (Action)(() => Ui.Click(f, "btnOK")))));
+            string zw = WebTools.ConvertFromJsonStr(Ui.Win.getZW("02"))[0].GetValueStr("zw");
+            List<string> results = new List<string>();
+            Ui.OnDialog<GetZW>(f => Ui.Steps(250, Presses(devices, Finger, (Action)(() => results.Add(Status(f))), Other, (Action)(() => { results.Add(Status(f)); Ui.Click(f, "btnOK"); }))));
+            Ui.Win.checkZW("02", zw);
+            Assert.Equal(new[] { "比对成功", "比对失败" }, results);
+
+            Ui.OnDialog<GetKsZW>(f => Ui.Click(f, "btnCancle"));
+            Assert.Equal("", Ui.Win.getKsZWOther("02"));
+        });
+    }
+
+    [Fact]
+    public void FaceSdk_StopsAtTheAuthorization()
+    {
+        string devices = TestSupport.NewDeviceDir();
+        Directory.CreateDirectory(Path.Combine(devices, "camera"));
+        TestSupport.Pattern(Color.Gray, 8, 640, 480).Save(Path.Combine(devices, "camera", "a.png"), ImageFormat.Png);
+        Ui.Run(() =>
+        {
+            List<string> messages = new List<string>();
+            Ui.AnswerMessageBox(DialogResult.OK, messages);
+            Assert.Equal("", Ui.Win.getRLXX());
+            Ui.AnswerMessageBox(DialogResult.OK, messages);
+            Assert.Equal("", Ui.Win.getKsZW3());
+            Assert.Equal(2, messages.Count);
+            Assert.All(messages, m => Assert.Contains("没有授权", m));
+        });
+        Assert.False(FaceFeatureCom.Compare(new byte[256], new byte[256]));
+    }
+
+    [Fact]
+    public void BorderlessStart_KeepsTheWindowStyle()
+    {
+        TestSupport.NewDeviceDir();
+        Ui.Run(() =>
+        {
+            Config.config.ishidewinborder = "1";
+            try
+            {
+                MainWin win = new MainWin();
+                Assert.Equal(FormBorderStyle.None, win.FormBorderStyle);
+                Assert.Equal(0x00080000 | 0x00020000, MainWin.GetWindowLong(new System.Runtime.InteropServices.HandleRef(win, win.Handle), -16) & (0x00080000 | 0x00020000));
+            }
+            finally
+            {
+                Config.config.ishidewinborder = Config.config.Model["ishidewinborder"];
+            }
+        });
+    }
+}
