@@ -59,6 +59,7 @@ namespace SELTALIO.Win
             {
                 MessageBox.Show("打开摄像头失败");
                 this.Close();
+                return;
             }
             try
             {
@@ -68,6 +69,7 @@ namespace SELTALIO.Win
             {
                 MessageBox.Show(ex.ToString());
                 this.Close();
+                return;
             }
             // Reset the box to -1 on every edge so NewFrame draws nothing until a detected face
             // gives it a positive left edge.
