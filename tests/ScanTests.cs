@@ -211,4 +211,59 @@ public class ScanTests
             window.ShowDialog();
         });
     }
+
+    [Fact]
+    public void Editor_ClearUndoRedoAndSaveBackIntoThePage()
+    {
+        string picture = Path.Combine(TestSupport.NewDir(), "page.png");
+        using (Bitmap img = new Bitmap(100, 100))
+        {
+            using (Graphics g = Graphics.FromImage(img))
+            {
+                g.Clear(Color.Blue);
+                g.FillRectangle(Brushes.Red, 0, 0, 20, 20);
+            }
+            img.Save(picture, ImageFormat.Png);
+        }
+        Ui.Run(() =>
+        {
+            Twain.MainWin window = new Twain.MainWin();
+            window.DocumentList = WebTools.ConvertFromJsonStr("[{\"name\":\"材料\",\"pages\":\"正面\"}]");
+            Ui.OnDialog(f => f == window, f =>
+            {
+                Select(window, 0, 0);
+                Pages(window)[0].img = FileTools.ImageFromFile(picture);
+                Ui.Menu(window, "tsmiCmsPEditPic");
+                Ui.When(() => Pages(window)[0].isexist, () =>
+                {
+                    Twain.MyControls.ImgDealControl editor = Ui.Field<Twain.MyControls.ImgDealControl>(window, "imgDealControl");
+                    Action<Point, Point> selectArea = (from, to) =>
+                    {
+                        typeof(Twain.MyControls.ImgDealControl).GetField("poiImgMouseSelectBegin", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(editor, from);
+                        typeof(Twain.MyControls.ImgDealControl).GetField("poiImgMouseSelectEnd", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(editor, to);
+                    };
+                    Func<Bitmap> page = () => (Bitmap)Pages(window)[0].img;
+                    // Clear the red corner to white, save it back into the page; undo and save
+                    // bring the corner back, redo clears it again. (Cut, copy and paste go
+                    // through the clipboard, which cannot hold an image under Mono.)
+                    selectArea(new Point(0, 0), new Point(19, 19));
+                    editor.ImgClearWhite();
+                    TestSupport.Pump(300);
+                    editor.ImgSave();
+                    Assert.Equal(Color.White.ToArgb(), page().GetPixel(5, 5).ToArgb());
+                    Assert.Equal(Color.Blue.ToArgb(), page().GetPixel(55, 55).ToArgb());
+                    editor.ImgUnDo();
+                    TestSupport.Pump(300);
+                    editor.ImgSave();
+                    Assert.Equal(Color.Red.ToArgb(), page().GetPixel(5, 5).ToArgb());
+                    editor.ImgReDo();
+                    TestSupport.Pump(300);
+                    editor.ImgSave();
+                    Assert.Equal(Color.White.ToArgb(), page().GetPixel(5, 5).ToArgb());
+                    Ui.Menu(window, "tsmiMenuDealExit");
+                });
+            });
+            window.ShowDialog();
+        });
+    }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -68,6 +69,7 @@ static class Ui
 {
     private static Form host;
     private static SELTALIO.Win.MainWin win;
+    private static Exception failure;
 
     [System.Runtime.InteropServices.DllImport("libc")]
     private static extern void _exit(int status);
@@ -94,6 +96,15 @@ static class Ui
                 host = new Form();
                 IntPtr handle = host.Handle;
                 CloseForgottenMessageBoxes();
+                // An assertion that fails inside a dialog's handler ends the dialogs it is in and
+                // fails the test.
+                Application.ThreadException += (s, e) =>
+                {
+                    failure = failure ?? e.Exception;
+                    foreach (Form f in new System.Collections.Generic.List<Form>(Application.OpenForms.Cast<Form>()))
+                        if (f != host && f != win)
+                            f.Close();
+                };
                 ready.Set();
                 Application.Run();
             }) { IsBackground = true };
@@ -102,12 +113,14 @@ static class Ui
             ready.WaitOne();
         }
         Exception error = null;
+        failure = null;
         host.Invoke((Action)(() =>
         {
             // The window first: its start clears temps/, where the tests keep local files.
             try { Win.Activate(); action(); }
             catch (Exception ex) { error = ex; }
         }));
+        error = failure ?? error;
         if (error != null)
             System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
     }
