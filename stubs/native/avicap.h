@@ -10,17 +10,11 @@
 #include <stdint.h>
 #include <sys/time.h>
 #include "devices.h"
-#define STB_IMAGE_IMPLEMENTATION
-#define STBI_ONLY_JPEG
-#define STBI_ONLY_PNG
-#define STBI_ONLY_BMP
-#include <stb/stb_image.h>
+#include "images.h"
 
 enum { WM_CAP_DRIVER_CONNECT = 1034, WM_CAP_DRIVER_DISCONNECT = 1035, WM_CAP_SAVEDIB = 1049 };
 
 static int connected;
-
-static int by_name(const void *a, const void *b) { return strcmp(*(char *const *)a, *(char *const *)b); }
 
 /* The frame now playing, or 0 when camera/ has none; the path goes to out. */
 __attribute__((unused)) static int current_frame(char *out, size_t size)
@@ -33,8 +27,7 @@ __attribute__((unused)) static int current_frame(char *out, size_t size)
     if (!device_path(dir, sizeof dir, "camera") || (d = opendir(dir)) == NULL)
         return 0;
     while ((e = readdir(d)) != NULL && count < 4096) {
-        const char *dot = strrchr(e->d_name, '.');
-        if (dot && (!strcasecmp(dot, ".jpg") || !strcasecmp(dot, ".jpeg") || !strcasecmp(dot, ".png") || !strcasecmp(dot, ".bmp")))
+        if (is_image(e->d_name))
             names[count++] = strdup(e->d_name);
     }
     closedir(d);

@@ -7,11 +7,7 @@
 #ifndef FINGER_STUB_H
 #define FINGER_STUB_H
 #include "devices.h"
-#define STB_IMAGE_IMPLEMENTATION
-#define STBI_ONLY_JPEG
-#define STBI_ONLY_PNG
-#define STBI_ONLY_BMP
-#include <stb/stb_image.h>
+#include "images.h"
 
 #define FINGER_W 256
 #define FINGER_H 288

@@ -9,11 +9,7 @@
 #include <dirent.h>
 #include <stdint.h>
 #include "devices.h"
-#define STB_IMAGE_IMPLEMENTATION
-#define STBI_ONLY_JPEG
-#define STBI_ONLY_PNG
-#define STBI_ONLY_BMP
-#include <stb/stb_image.h>
+#include "images.h"
 
 #pragma pack(push, 2)
 typedef struct { uint16_t MajorNum, MinorNum, Language, Country; char Info[34]; } TW_VERSION;
@@ -51,14 +47,6 @@ static char **pages;
 static int page_count, page_index;
 static unsigned char *pixels; /* the page being transferred, RGB rows */
 static int width, height, row;
-
-static int by_name(const void *a, const void *b) { return strcmp(*(char *const *)a, *(char *const *)b); }
-
-static int is_image(const char *name)
-{
-    const char *dot = strrchr(name, '.');
-    return dot && (!strcasecmp(dot, ".jpg") || !strcasecmp(dot, ".jpeg") || !strcasecmp(dot, ".png") || !strcasecmp(dot, ".bmp"));
-}
 
 static void drop_pages(void)
 {
