@@ -30,9 +30,10 @@ public class SensorTests
         {
             if (o is Bitmap)
             {
-                // The sensors look every half second: a press lasts a second.
+                // The sensors look every half second: a press lasts three steps, a lift two.
                 Action[] press = Ui.Press(devices, (Bitmap)o);
                 steps.Add(press[0]);
+                steps.Add(() => { });
                 steps.Add(() => { });
                 steps.Add(press[1]);
                 steps.Add(() => { });
