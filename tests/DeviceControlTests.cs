@@ -9,11 +9,6 @@ using Xunit;
 /// <summary>DorsaVo.BaseCom's device controls on the sensor and camera stand-ins.</summary>
 public class DeviceControlTests
 {
-    static string Status(Control zwy)
-    {
-        return zwy.Controls.Find("labGetStatus", true)[0].Text;
-    }
-
     /// <summary>Puts a finger on the sensor and lifts it again.</summary>
     static void Press(string devices, Bitmap finger)
     {
@@ -37,10 +32,10 @@ public class DeviceControlTests
             enrol.OpenSB();
             Assert.True(enrol.IsExitsZWY);
             Press(devices, finger);
-            Assert.Equal("再次输入1", Status(enrol));
+            Assert.Equal("再次输入1", Ui.FingerStatus(enrol));
             Press(devices, finger);
             Press(devices, finger);
-            Assert.Equal("已获取", Status(enrol));
+            Assert.Equal("已获取", Ui.FingerStatus(enrol));
             byte[] template = (byte[])enrol.GetValues()["zw"];
             Assert.True(template.Length > 1);
             Assert.NotNull(enrol.GetValues()["photo"]);
@@ -51,9 +46,9 @@ public class DeviceControlTests
             verify.SetCheckModel(true, template);
             verify.OpenSB();
             Press(devices, finger);
-            Assert.Equal("比对成功", Status(verify));
+            Assert.Equal("比对成功", Ui.FingerStatus(verify));
             Press(devices, other);
-            Assert.Equal("比对失败", Status(verify));
+            Assert.Equal("比对失败", Ui.FingerStatus(verify));
             verify.CloseSB();
         }
     }
@@ -71,10 +66,10 @@ public class DeviceControlTests
             Press(devices, TestSupport.Pattern(Color.Black, 7));
             Press(devices, TestSupport.Pattern(Color.Black, 7));
             Press(devices, TestSupport.Pattern(Color.Black, 23));
-            Assert.Equal("失败,重新输入", Status(enrol));
+            Assert.Equal("失败,重新输入", Ui.FingerStatus(enrol));
             for (int i = 0; i < 3; i++)
                 Press(devices, TestSupport.Pattern(Color.Black, 23));
-            Assert.Equal("已获取", Status(enrol));
+            Assert.Equal("已获取", Ui.FingerStatus(enrol));
             Assert.Equal(256, ((byte[])enrol.GetValues()["zw"]).Length);
             enrol.CloseSB();
         }

@@ -23,25 +23,6 @@ public class DeviceDialogTests
         return devices;
     }
 
-    static ZhiWenYi_Base Reader(Form dialog)
-    {
-        return dialog.Controls.OfType<ZhiWenYi_Base>().Single();
-    }
-
-    static string Status(Form dialog)
-    {
-        return Reader(dialog).Controls.Find("labGetStatus", true)[0].Text;
-    }
-
-    static Action[] Presses(string devices, Bitmap finger, int times, Action then)
-    {
-        List<Action> steps = new List<Action>();
-        for (int i = 0; i < times; i++)
-            steps.AddRange(Ui.Press(devices, finger));
-        steps.Add(then);
-        return steps.ToArray();
-    }
-
     [Fact]
     public void GetSfzPhoto_SavesTheCameraPictureAndCancelGivesNothing()
     {
@@ -102,7 +83,7 @@ public class DeviceDialogTests
             {
                 Ui.AnswerMessageBox(DialogResult.OK, messages);
                 Ui.Click(f, "btnOK");
-                Ui.When(() => messages.Count == 1, () => Ui.Steps(300, Presses(devices, finger, 3, () => Ui.Click(f, "btnOK"))));
+                Ui.When(() => messages.Count == 1, () => Ui.Steps(300, Ui.Presses(devices, finger, finger, finger, (Action)(() => Ui.Click(f, "btnOK")))));
             });
             BaseDataModel data = WebTools.ConvertFromJsonStr(Ui.Win.getKsZW2())[0];
             Assert.Equal("未录制指纹信息", messages[0]);
@@ -122,15 +103,15 @@ public class DeviceDialogTests
         Bitmap finger = TestSupport.Pattern(Color.Black, 7), other = TestSupport.Pattern(Color.Black, 23);
         Ui.Run(() =>
         {
-            Ui.OnDialog<GetZW>(f => Ui.Steps(300, Presses(devices, finger, 3, () => Ui.Click(f, "btnOK"))));
+            Ui.OnDialog<GetZW>(f => Ui.Steps(300, Ui.Presses(devices, finger, finger, finger, (Action)(() => Ui.Click(f, "btnOK")))));
             BaseDataModel data = WebTools.ConvertFromJsonStr(Ui.Win.getZW("01"))[0];
             string zw = data.GetValueStr("zw");
             Assert.True(File.Exists(UploadUtil.GetLocalFileName(data.GetValueStr("photo_local_id"))));
 
             List<string> results = new List<string>();
-            Ui.OnDialog<GetZW>(f => Ui.Steps(300, Presses(devices, finger, 1, () => { results.Add(Status(f)); Ui.Click(f, "btnOK"); })));
+            Ui.OnDialog<GetZW>(f => Ui.Steps(300, Ui.Presses(devices, finger, (Action)(() => { results.Add(Ui.FingerStatus(f)); Ui.Click(f, "btnOK"); }))));
             Ui.Win.checkZW("01", zw);
-            Ui.OnDialog<GetZW>(f => Ui.Steps(300, Presses(devices, other, 1, () => { results.Add(Status(f)); Ui.Click(f, "btnOK"); })));
+            Ui.OnDialog<GetZW>(f => Ui.Steps(300, Ui.Presses(devices, other, (Action)(() => { results.Add(Ui.FingerStatus(f)); Ui.Click(f, "btnOK"); }))));
             Ui.Win.checkZW("01", zw);
             Assert.Equal(new[] { "比对成功", "比对失败" }, results);
 

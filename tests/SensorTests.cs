@@ -18,32 +18,6 @@ public class SensorTests
 {
     static readonly Bitmap Finger = TestSupport.Pattern(Color.Black, 50), Other = TestSupport.Pattern(Color.Black, 23);
 
-    static string Status(Form dialog)
-    {
-        return dialog.Controls.OfType<ZhiWenYi_Base>().Single().Controls.Find("labGetStatus", true)[0].Text;
-    }
-
-    static Action[] Presses(string devices, params object[] fingersThenAct)
-    {
-        List<Action> steps = new List<Action>();
-        foreach (object o in fingersThenAct)
-        {
-            if (o is Bitmap)
-            {
-                // The sensors look every half second: a press lasts three steps, a lift two.
-                Action[] press = Ui.Press(devices, (Bitmap)o);
-                steps.Add(press[0]);
-                steps.Add(() => { });
-                steps.Add(() => { });
-                steps.Add(press[1]);
-                steps.Add(() => { });
-            }
-            else
-                steps.Add((Action)o);
-        }
-        return steps.ToArray();
-    }
-
     [Fact]
     public void CaptureCamera_TakesThePhotoOfTheDefaultCameraType()
     {
@@ -58,7 +32,7 @@ public class SensorTests
             using (Bitmap img = (Bitmap)FileTools.ImageFromFile(UploadUtil.GetLocalFileName(photo.GetValueStr("photo_local_id"))))
                 Assert.True(img.GetPixel(3, 120).R > 200 && img.GetPixel(3, 120).G < 80);
 
-            Ui.OnDialog<GetKsZW2>(f => Ui.Steps(300, Presses(devices, Finger, Finger, Finger, (Action)(() => Ui.Click(f, "btnOK")))));
+            Ui.OnDialog<GetKsZW2>(f => Ui.Steps(300, Ui.Presses(devices, Finger, Finger, Finger, (Action)(() => Ui.Click(f, "btnOK")))));
             BaseDataModel data = WebTools.ConvertFromJsonStr(Ui.Win.getKsZW())[0];
             Assert.True(File.Exists(UploadUtil.GetLocalFileName(data.GetValueStr("sf_photo_local_id"))));
             Assert.Equal("01", data.GetValueStr("sbnum"));
@@ -73,15 +47,15 @@ public class SensorTests
         Ui.Run(() =>
         {
             List<string> seen = new List<string>();
-            Ui.OnDialog<GetZW>(f => Ui.Steps(250, Presses(devices, Finger, Other, (Action)(() => seen.Add(Status(f))),
-                Finger, Finger, Finger, (Action)(() => { seen.Add(Status(f)); Ui.Click(f, "btnOK"); }))));
+            Ui.OnDialog<GetZW>(f => Ui.Steps(250, Ui.Presses(devices, Finger, Other, (Action)(() => seen.Add(Ui.FingerStatus(f))),
+                Finger, Finger, Finger, (Action)(() => { seen.Add(Ui.FingerStatus(f)); Ui.Click(f, "btnOK"); }))));
             BaseDataModel data = WebTools.ConvertFromJsonStr(Ui.Win.getZW("03"))[0];
             Assert.Equal(new[] { "比对失败", "已获取" }, seen);
             Assert.Equal("03", data.GetValueStr("sbnum"));
             string zw = data.GetValueStr("zw");
 
             List<string> results = new List<string>();
-            Ui.OnDialog<GetZW>(f => Ui.Steps(250, Presses(devices, Finger, (Action)(() => results.Add(Status(f))), Other, (Action)(() => { results.Add(Status(f)); Ui.Click(f, "btnOK"); }))));
+            Ui.OnDialog<GetZW>(f => Ui.Steps(250, Ui.Presses(devices, Finger, (Action)(() => results.Add(Ui.FingerStatus(f))), Other, (Action)(() => { results.Add(Ui.FingerStatus(f)); Ui.Click(f, "btnOK"); }))));
             Ui.Win.checkZW("03", zw);
             Assert.Equal(new[] { "比对成功", "比对失败" }, results);
         });
@@ -93,10 +67,10 @@ public class SensorTests
         string devices = TestSupport.NewDeviceDir();
         Ui.Run(() =>
         {
-            Ui.OnDialog<GetZW>(f => Ui.Steps(250, Presses(devices, Finger, Finger, Finger, (Action)(() => Ui.Click(f, "btnOK")))));
+            Ui.OnDialog<GetZW>(f => Ui.Steps(250, Ui.Presses(devices, Finger, Finger, Finger, (Action)(() => Ui.Click(f, "btnOK")))));
             string zw = WebTools.ConvertFromJsonStr(Ui.Win.getZW("02"))[0].GetValueStr("zw");
             List<string> results = new List<string>();
-            Ui.OnDialog<GetZW>(f => Ui.Steps(250, Presses(devices, Finger, (Action)(() => results.Add(Status(f))), Other, (Action)(() => { results.Add(Status(f)); Ui.Click(f, "btnOK"); }))));
+            Ui.OnDialog<GetZW>(f => Ui.Steps(250, Ui.Presses(devices, Finger, (Action)(() => results.Add(Ui.FingerStatus(f))), Other, (Action)(() => { results.Add(Ui.FingerStatus(f)); Ui.Click(f, "btnOK"); }))));
             Ui.Win.checkZW("02", zw);
             Assert.Equal(new[] { "比对成功", "比对失败" }, results);
 

@@ -249,11 +249,36 @@ static class Ui
         timer.Start();
     }
 
-    /// <summary>The steps of a finger put on the sensor of the device folder and lifted.</summary>
-    public static Action[] Press(string devices, System.Drawing.Bitmap finger)
+    /// <summary>
+    /// Steps for Steps: each Bitmap is a finger put on the sensor of the device folder and lifted
+    /// (held three steps, lifted two, as the sensors look every half second); each Action runs
+    /// in its turn.
+    /// </summary>
+    public static Action[] Presses(string devices, params object[] fingersAndActions)
     {
         string path = Path.Combine(devices, "finger.bmp");
-        return new Action[] { () => finger.Save(path, System.Drawing.Imaging.ImageFormat.Bmp), () => File.Delete(path) };
+        System.Collections.Generic.List<Action> steps = new System.Collections.Generic.List<Action>();
+        foreach (object o in fingersAndActions)
+        {
+            System.Drawing.Bitmap finger = o as System.Drawing.Bitmap;
+            if (finger == null)
+            {
+                steps.Add((Action)o);
+                continue;
+            }
+            steps.Add(() => finger.Save(path, System.Drawing.Imaging.ImageFormat.Bmp));
+            steps.Add(() => { });
+            steps.Add(() => { });
+            steps.Add(() => File.Delete(path));
+            steps.Add(() => { });
+        }
+        return steps.ToArray();
+    }
+
+    /// <summary>What the fingerprint reader inside the control says of the last reading.</summary>
+    public static string FingerStatus(Control owner)
+    {
+        return owner.Controls.Find("labGetStatus", true)[0].Text;
     }
 
     /// <summary>A private field of a form, as its designer named it.</summary>
