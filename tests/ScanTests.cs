@@ -266,4 +266,32 @@ public class ScanTests
             window.ShowDialog();
         });
     }
+
+    [Fact]
+    public void EditorToolbar_StaysAboveTheImageAfterDeskewAnd90PercentSaves90Percent()
+    {
+        Ui.Run(() =>
+        {
+            Twain.MainWin window = new Twain.MainWin();
+            window.DocumentList = WebTools.ConvertFromJsonStr("[{\"name\":\"材料\",\"pages\":\"正面\"}]");
+            Ui.OnDialog(f => f == window, f =>
+            {
+                Select(window, 0, 0);
+                Pages(window)[0].img = TestSupport.Pattern(Color.Red, 5, 600, 400);
+                Ui.Menu(window, "tsmiCmsPEditPic");
+                Twain.MyControls.ImgDealControl editor = Ui.Field<Twain.MyControls.ImgDealControl>(window, "imgDealControl");
+                Twain.MyControls.FormImgDealTools tools = Ui.Field<Twain.MyControls.FormImgDealTools>(editor, "m_FormDealTools");
+                Ui.Menu(tools, "tsbtnImgRotation");
+                TestSupport.Pump(300);
+                // The lower the index among the editor's children, the nearer the top.
+                Assert.True(editor.Controls.GetChildIndex(tools) < editor.Controls.GetChildIndex(Ui.Field<Control>(editor, "m_panContainer")));
+                Ui.Menu(tools, "tsmibtnImgSize90");
+                TestSupport.Pump(300);
+                tools.tsbtnImgSave.PerformClick();
+                Assert.Equal(new Size(540, 360), Pages(window)[0].img.Size);
+                Ui.Menu(window, "tsmiMenuDealExit");
+            });
+            window.ShowDialog();
+        });
+    }
 }

@@ -287,10 +287,10 @@ static class Ui
         return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
     }
 
-    /// <summary>Clicks the named menu item of the form.</summary>
+    /// <summary>Clicks the named menu item or tool button of the form.</summary>
     public static void Menu(object form, string name)
     {
-        Field<ToolStripMenuItem>(form, name).PerformClick();
+        Field<ToolStripItem>(form, name).PerformClick();
     }
 
     /// <summary>Clicks the named button of the form.</summary>

@@ -193,7 +193,6 @@ namespace Twain.MyControls
             this.tsmibtnImgSize90.Name = "tsmibtnImgSize90";
             this.tsmibtnImgSize90.Size = new System.Drawing.Size(106, 22);
             this.tsmibtnImgSize90.Text = "90%(&9)";
-            this.tsmibtnImgSize90.Click += new System.EventHandler(this.tsmibtnImgSize90_Click);
             // 
             // tsmibtnImgSize80
             // 

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Twain.MyControls
@@ -21,6 +23,21 @@ namespace Twain.MyControls
         public ImgDealControl ParentControl
         {
             get { return (ImgDealControl)this.Parent; }
+        }
+
+        /// <summary>
+        /// Shown, a tool window comes above the image it acts on, and so do the editor's other
+        /// tool windows, which a window added after them would otherwise cover.
+        /// </summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (this.Visible && this.Parent != null)
+            {
+                foreach (FormToolBase tool in this.Parent.Controls.OfType<FormToolBase>().ToArray())
+                    tool.BringToFront();
+                this.BringToFront();
+            }
         }
     }
 }
