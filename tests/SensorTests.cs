@@ -62,6 +62,28 @@ public class SensorTests
     }
 
     [Fact]
+    public void Sensor03_GivesBackTheFingerTheRightWayUp()
+    {
+        string devices = TestSupport.NewDeviceDir();
+        Bitmap darkTop = new Bitmap(256, 288);
+        using (Graphics g = Graphics.FromImage(darkTop))
+        {
+            g.Clear(Color.White);
+            g.FillRectangle(Brushes.Black, 0, 0, 256, 100);
+        }
+        Ui.Run(() =>
+        {
+            Ui.OnDialog<GetZW>(f => Ui.Steps(250, Ui.Presses(devices, darkTop, darkTop, darkTop, (Action)(() => Ui.Click(f, "btnOK")))));
+            BaseDataModel data = WebTools.ConvertFromJsonStr(Ui.Win.getZW("03"))[0];
+            using (Bitmap img = (Bitmap)FileTools.ImageFromFile(UploadUtil.GetLocalFileName(data.GetValueStr("photo_local_id"))))
+            {
+                Assert.True(img.GetPixel(128, 20).R < 60);
+                Assert.True(img.GetPixel(128, 260).R > 200);
+            }
+        });
+    }
+
+    [Fact]
     public void Sensor02_EnrolsAndVerifies()
     {
         string devices = TestSupport.NewDeviceDir();

@@ -39,6 +39,7 @@ namespace SELTALIO.Win
             this.btnCancle.Size = new Size(75, 23);
             this.btnCancle.Text = "取 消";
             this.btnCancle.Click += new EventHandler(this.btnCancle_Click);
+            this.AutoScaleDimensions = new SizeF(6F, 12F);
             this.ClientSize = new Size(529, 262);
             this.Controls.Add(this.btnOK);
             this.Controls.Add(this.btnCancle);
@@ -51,6 +52,9 @@ namespace SELTALIO.Win
 
         protected override void OnLoad(EventArgs e)
         {
+            // Scaled here, as GetKsZW's designer scales it, once a subclass has added its controls;
+            // the reader, added after, keeps its own scale.
+            this.AutoScaleMode = AutoScaleMode.Font;
             if (zwtype == "02")
             {
                 zhiWenYi_Base1 = new DorsaVo.BaseCom.Control.ZhiWenYi_Andr();
