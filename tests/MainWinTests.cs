@@ -54,12 +54,13 @@ public class MainWinTests
             Point at = win.Location;
             win.winLocationChange(10, -5);
             Assert.Equal(new Point(at.X + 10, at.Y - 5), win.Location);
+            // Maximized from a shown window: Mono does not always bring a minimized one back.
+            win.winMax();
+            Assert.True(TestSupport.PumpUntil(() => Maximized(win)));
             win.winMin();
             Assert.True(TestSupport.PumpUntil(() => win.WindowState == FormWindowState.Minimized));
             win.winNormal();
             Assert.True(TestSupport.PumpUntil(() => win.WindowState == FormWindowState.Normal));
-            win.winMax();
-            Assert.True(TestSupport.PumpUntil(() => Maximized(win)));
             Assert.Equal(ComputerTools.ComputerCode, win.getComputerCode(""));
         });
     }
