@@ -77,6 +77,10 @@ public class CardTests
             BaseDataModel info = Json(Ui.Win.getCardInfo());
             Assert.Equal(new[] { sn, "110101199001011234", "S001" }, new[] { info.GetValueStr("sn"), info.GetValueStr("sfzmhm"), info.GetValueStr("sid") });
             Assert.Equal("110101199001011234,S001,", Encoding.ASCII.GetString(File.ReadAllBytes(Path.Combine(devices, "card4428.bin")), 3, 24));
+            // Up to 71 bytes of user data come back whole.
+            string sid = new string('7', 50);
+            Assert.Equal("1", Ui.Win.writeCardInfo("110101199001011234", sid));
+            Assert.Equal(sid, Json(Ui.Win.getCardInfo()).GetValueStr("sid"));
 
             List<string> messages = new List<string>();
             Ui.AnswerMessageBox(DialogResult.OK, messages);
@@ -106,6 +110,9 @@ public class CardTests
         Assert.True(reader.Connect());
         Assert.False(reader.Submit(new byte[] { 0x12, 0x34 }));
         Assert.False(reader.Write(new byte[] { 1 }, 0, 10));
+        // The card refuses a read past its end with a status word.
+        string past;
+        Assert.False(reader.Read(3, 250, 10, out past));
         reader.Dispose();
     }
 

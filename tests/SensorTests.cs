@@ -89,8 +89,12 @@ public class SensorTests
         string devices = TestSupport.NewDeviceDir();
         Ui.Run(() =>
         {
-            Ui.OnDialog<GetZW>(f => Ui.Steps(250, Ui.Presses(devices, Finger, Finger, Finger, (Action)(() => Ui.Click(f, "btnOK")))));
+            // A second or a third reading unlike the first starts the enrolment over.
+            List<string> seen = new List<string>();
+            Ui.OnDialog<GetZW>(f => Ui.Steps(250, Ui.Presses(devices, Finger, Other, (Action)(() => seen.Add(Ui.FingerStatus(f))),
+                Finger, Finger, Other, (Action)(() => seen.Add(Ui.FingerStatus(f))), Finger, Finger, Finger, (Action)(() => Ui.Click(f, "btnOK")))));
             string zw = WebTools.ConvertFromJsonStr(Ui.Win.getZW("02"))[0].GetValueStr("zw");
+            Assert.Equal(new[] { "比对失败", "比对失败" }, seen);
             List<string> results = new List<string>();
             Ui.OnDialog<GetZW>(f => Ui.Steps(250, Ui.Presses(devices, Finger, (Action)(() => results.Add(Ui.FingerStatus(f))), Other, (Action)(() => { results.Add(Ui.FingerStatus(f)); Ui.Click(f, "btnOK"); }))));
             Ui.Win.checkZW("02", zw);
@@ -99,6 +103,34 @@ public class SensorTests
             Ui.OnDialog<GetKsZW>(f => Ui.Click(f, "btnCancle"));
             Assert.Equal("", Ui.Win.getKsZWOther("02"));
         });
+    }
+
+    [Fact]
+    public void Sensors_GoOnReadingAfterACaptureThatFails()
+    {
+        string devices = TestSupport.NewDeviceDir();
+        string header = Path.Combine(Application.StartupPath, "finger.bmp"), kept = header + ".kept";
+        List<string> seen = new List<string>();
+        try
+        {
+            Ui.Run(() =>
+            {
+                foreach (string sbnum in new[] { "02", "03" })
+                {
+                    // Without the image header beside the program the first capture fails.
+                    File.Move(header, kept);
+                    Ui.OnDialog<GetZW>(f => Ui.Steps(250, Ui.Presses(devices, Finger, (Action)(() => File.Move(kept, header)),
+                        Finger, Finger, Finger, (Action)(() => { seen.Add(Ui.FingerStatus(f)); Ui.Click(f, "btnCancle"); }))));
+                    Ui.Win.getZW(sbnum);
+                }
+            });
+        }
+        finally
+        {
+            if (File.Exists(kept))
+                File.Move(kept, header);
+        }
+        Assert.Equal(new[] { "已获取", "已获取" }, seen);
     }
 
     [Fact]

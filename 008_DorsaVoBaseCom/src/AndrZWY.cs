@@ -130,14 +130,14 @@ namespace DorsaVo.BaseCom
         {
             try
             {
-                // Abort stops the polling loop; the device handle is not closed here. The empty
-                // catch also swallows the NullReferenceException thrown when the device was never
-                // opened.
+                // Abort stops the polling loop. The empty catch also swallows the
+                // NullReferenceException thrown when the device was never opened.
                 thrrunnewzw.Abort();
             }
             catch
             {
             }
+            Com.DC500UAZWY.PSCloseDeviceEx(this.newzwHandle);
         }
 
         /// <summary>
@@ -145,14 +145,14 @@ namespace DorsaVo.BaseCom
         /// </summary>
         private void GetFinger()
         {
-            try
+            // Receives the length written by the upload; its value is never read afterwards.
+            IntPtr qt = new IntPtr();
+            while (true)
             {
-                // Receives the length written by the upload; its value is never read afterwards.
-                IntPtr qt = new IntPtr();
-                while (true)
+                try
                 {
-                    // Polls every 100 ms; the loop has no exit, so it ends only through Abort or
-                    // an exception.
+                    // Polls every 100 ms; the loop has no exit, so it ends only through Abort. A
+                    // capture that throws is dropped and polling goes on.
                     Thread.Sleep(100);
 
                     //获取图片
@@ -170,7 +170,7 @@ namespace DorsaVo.BaseCom
                             #region 转成图片
 
                             // The header of finger.bmp is read from the startup folder on every
-                            // capture; a missing or short file throws and ends the loop silently.
+                            // capture; a missing or short file throws and drops the capture.
                             byte[] head = System.IO.File.ReadAllBytes(System.IO.Path.Combine(Application.StartupPath, "finger.bmp"));
                             // 1078 bytes are a 54-byte bitmap header plus a 256-entry, 4-byte
                             // palette, so the image is 1078 + 73,728 = 74,806 bytes.
@@ -212,9 +212,9 @@ namespace DorsaVo.BaseCom
                         }
                     }
                 }
-            }
-            catch (Exception)
-            {
+                catch (Exception)
+                {
+                }
             }
         }
 

@@ -16,7 +16,7 @@ namespace DorsaVo.BaseCom
 		private static extern int capGetVideoFormat(IntPtr hWnd, IntPtr psVideoFormat, int wSize);
 
 		[DllImport("User32.dll", EntryPoint = "SendMessage")]
-		private static extern bool SendMessage(IntPtr hWnd, int wMsg, int wParam, long lParam);
+		private static extern bool SendMessage(IntPtr hWnd, int wMsg, int wParam, IntPtr lParam);
 
 		public AvicapCamera(IntPtr handle, int left, int top, int width, int height)
 		{
@@ -52,21 +52,21 @@ namespace DorsaVo.BaseCom
 			// Callbacks are cleared, then the driver is connected (1034). Scale, preview rate,
 			// overlay and preview (1077–1074) are set only after that. A preview rate of 66 ms is
 			// about 15 frames per second.
-			AvicapCamera.SendMessage(this.hWndC, 1030, 0, 0L);
-			AvicapCamera.SendMessage(this.hWndC, 1026, 0, 0L);
-			AvicapCamera.SendMessage(this.hWndC, 1027, 0, 0L);
-			AvicapCamera.SendMessage(this.hWndC, 1034, 0, 0L);
-			AvicapCamera.SendMessage(this.hWndC, 1077, 1, 0L);
-			AvicapCamera.SendMessage(this.hWndC, 1076, 66, 0L);
-			AvicapCamera.SendMessage(this.hWndC, 1075, 1, 0L);
-			AvicapCamera.SendMessage(this.hWndC, 1074, 1, 0L);
+			AvicapCamera.SendMessage(this.hWndC, 1030, 0, IntPtr.Zero);
+			AvicapCamera.SendMessage(this.hWndC, 1026, 0, IntPtr.Zero);
+			AvicapCamera.SendMessage(this.hWndC, 1027, 0, IntPtr.Zero);
+			AvicapCamera.SendMessage(this.hWndC, 1034, 0, IntPtr.Zero);
+			AvicapCamera.SendMessage(this.hWndC, 1077, 1, IntPtr.Zero);
+			AvicapCamera.SendMessage(this.hWndC, 1076, 66, IntPtr.Zero);
+			AvicapCamera.SendMessage(this.hWndC, 1075, 1, IntPtr.Zero);
+			AvicapCamera.SendMessage(this.hWndC, 1074, 1, IntPtr.Zero);
 			this.IsDevicePlaying = true;
 		}
 
 		public void Stop()
 		{
 			// Disconnects the driver without checking IsExistDevice or IsDevicePlaying.
-			AvicapCamera.SendMessage(this.hWndC, 1035, 0, 0L);
+			AvicapCamera.SendMessage(this.hWndC, 1035, 0, IntPtr.Zero);
 			this.IsDevicePlaying = false;
 		}
 
@@ -84,7 +84,8 @@ namespace DorsaVo.BaseCom
 				IntPtr intPtr = Marshal.StringToHGlobalAnsi(text);
 				// WM_CAP_SAVEDIB writes the current frame to the ANSI path. The file is loaded and
 				// then deleted, so every grab writes a fresh file.
-				AvicapCamera.SendMessage(this.hWndC, 1049, 0, (long)intPtr);
+				AvicapCamera.SendMessage(this.hWndC, 1049, 0, intPtr);
+				Marshal.FreeHGlobal(intPtr);
 				Image result = FileTools.ImageFromFile(text);
 				File.Delete(text);
 				return result;

@@ -111,6 +111,7 @@ namespace DorsaVo.BaseCom
                 {
                     Marshal.FreeHGlobal(ptr);
                 }
+                gray.UnlockBits(bitmapData);
                 gray.Dispose();
             }
             

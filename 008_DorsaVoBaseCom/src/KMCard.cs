@@ -129,7 +129,7 @@ namespace DorsaVo.BaseCom
         private static string ReadUserInfo(SEL4428Reader reader)
         {
             string userinfo = "";
-            bool suc = reader.Read(0, 3, 41, out userinfo);
+            bool suc = reader.Read(0, 3, 71, out userinfo);
             if (!suc)
             {
                 throw new Exception("读取卡片信息失败");

@@ -21,7 +21,7 @@ namespace DorsaVo.BaseCom
             string _re = id.ReadCard();
             if (_re != "0")
             {
-                // The control is not disposed on this path.
+                id.Dispose();
                 throw new System.Exception(_re);
             }
 

@@ -32,18 +32,15 @@ namespace DorsaVo.BaseCom
         public static extern int SCardListReaders(IntPtr hContext, byte[] mszGroups, byte[] mszReaders, ref int pcchReaders);
 
         [DllImport("WinScard.dll")]
-        public static extern int SCardConnect(IntPtr hContext, string cReaderName, uint dwShareMode, uint dwPrefProtocol, ref int phCard, ref IntPtr ActiveProtocol);
-
-        /// <summary>
-        /// hCard is declared as int, so only the low 32 bits of the card handle pass through.
-        /// </summary>
-        [DllImport("WinScard.dll")]
-        public static extern int SCardTransmit(int hCard, ref SCARD_IO_REQUEST pioSendPci, byte[] pbSendBuffer, int cbSendLength, IntPtr pioRecvPci, byte[] pbRecvBuffer, ref int pcbRecvLength);
+        public static extern int SCardConnect(IntPtr hContext, string cReaderName, uint dwShareMode, uint dwPrefProtocol, ref IntPtr phCard, ref IntPtr ActiveProtocol);
 
         [DllImport("WinScard.dll")]
-        public static extern int SCardDisconnect(int hCard, int Disposition);
+        public static extern int SCardTransmit(IntPtr hCard, ref SCARD_IO_REQUEST pioSendPci, byte[] pbSendBuffer, int cbSendLength, IntPtr pioRecvPci, byte[] pbRecvBuffer, ref int pcbRecvLength);
 
         [DllImport("WinScard.dll")]
-        public static extern int SCardControl(int hCard, int dwControlCode, byte[] pbSendBuffer, int cbSendLength, byte[] pbRecvBuffer, int pcbRecvLength, ref int lpBytesReturned);
+        public static extern int SCardDisconnect(IntPtr hCard, int Disposition);
+
+        [DllImport("WinScard.dll")]
+        public static extern int SCardControl(IntPtr hCard, int dwControlCode, byte[] pbSendBuffer, int cbSendLength, byte[] pbRecvBuffer, int pcbRecvLength, ref int lpBytesReturned);
     }
 }

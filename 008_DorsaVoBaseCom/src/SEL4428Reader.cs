@@ -13,7 +13,7 @@ namespace DorsaVo.BaseCom
         private IntPtr hContext = IntPtr.Zero;
         private IntPtr ActiveProtocol = IntPtr.Zero;
         private int retcode;
-        private int hCard;
+        private IntPtr hCard;
         public bool IsExistReader;
         public string DefaultReaderName = "";
         public string[] ReaderNames;
@@ -107,32 +107,33 @@ namespace DorsaVo.BaseCom
                 retcode = SEL4428BaseCOM.SCardConnect(hContext, DefaultReaderName, 3u, 0u, ref hCard, ref ActiveProtocol);
                 if (retcode != SCardReturnCode.SCARD_S_SUCCESS)
                 {
-                    this.Dispose();
+                    this.DisConnect();
                     continue;
                 }
                 retcode = CallCardControl();
                 if (retcode != SCardReturnCode.SCARD_S_SUCCESS)
                 {
-                    this.Dispose();
+                    this.DisConnect();
                     continue;
                 }
                 // 关闭连接
                 retcode = SEL4428BaseCOM.SCardDisconnect(hCard, 2);
                 if (retcode != SCardReturnCode.SCARD_S_SUCCESS)
                 {
-                    this.Dispose();
+                    this.DisConnect();
                     continue;
                 }
                 // 连接读卡器
                 retcode = SEL4428BaseCOM.SCardConnect(hContext, DefaultReaderName, 2u, 3u, ref hCard, ref ActiveProtocol);
                 if (retcode != SCardReturnCode.SCARD_S_SUCCESS)
                 {
-                    this.Dispose();
+                    this.DisConnect();
                     continue;
                 }
                 IsConnect = true;
                 return true;
             }
+            this.Dispose();
             return false;
         }
 
@@ -149,7 +150,7 @@ namespace DorsaVo.BaseCom
                 return retcode;
             }
             string msg = recvBuff[recvLen - 2].ToString("X2") + recvBuff[recvLen - 1].ToString("X2");
-            IsAcceptableResult = true;
+            IsAcceptableResult = msg == "9000";
             return retcode;// 返回成功              
         }
 

@@ -4,7 +4,9 @@
  * bytes of memory. Its PSC and error counter are card4428.psc (2 PSC bytes, then the counter;
  * FF FF and 8 when absent). It answers the reader's control call and the APDUs SEL4428Reader
  * sends: FF 20 verify PSC (a wrong one counts down, none left locks the card), FF B2 read,
- * FF D0 write (after a right PSC; addresses 1022-1023 are the PSC). Writes go back to the files.
+ * FF D0 write (after a right PSC; addresses 1022-1023 are the PSC). A command the card refuses
+ * is answered with its status word alone: 69 82 for a write before the PSC, 6B 00 past the end.
+ * Writes go back to the files.
  * Integer sizes follow the declarations in SEL4428BaseCOM.
  */
 #include <stdint.h>
@@ -47,6 +49,14 @@ static void save(const char *name, const unsigned char *data, size_t size)
     }
 }
 
+static int32_t refuse(unsigned char *recv, int32_t *recvLength, unsigned char sw1, unsigned char sw2)
+{
+    recv[0] = sw1;
+    recv[1] = sw2;
+    *recvLength = 2;
+    return SCARD_S_SUCCESS;
+}
+
 int32_t SCardEstablishContext(uint32_t scope, void *r1, void *r2, void **context)
 {
     char path[4096];
@@ -70,7 +80,7 @@ int32_t SCardListReadersA(void *context, const char *groups, char *readers, int3
     return SCARD_S_SUCCESS;
 }
 
-int32_t SCardConnect(void *context, const char *name, uint32_t share, uint32_t protocols, int32_t *card, void **active)
+int32_t SCardConnect(void *context, const char *name, uint32_t share, uint32_t protocols, intptr_t *card, void **active)
 {
     unsigned char mem[1024], psc[3];
     (void)context; (void)share; (void)protocols;
@@ -82,16 +92,16 @@ int32_t SCardConnect(void *context, const char *name, uint32_t share, uint32_t p
     return SCARD_S_SUCCESS;
 }
 
-int32_t SCardDisconnect(int32_t card, int32_t disposition) { (void)card; (void)disposition; verified = 0; return SCARD_S_SUCCESS; }
+int32_t SCardDisconnect(intptr_t card, int32_t disposition) { (void)card; (void)disposition; verified = 0; return SCARD_S_SUCCESS; }
 
-int32_t SCardControl(int32_t card, int32_t code, const unsigned char *in, int32_t inLength, unsigned char *out, int32_t outLength, int32_t *returned)
+int32_t SCardControl(intptr_t card, int32_t code, const unsigned char *in, int32_t inLength, unsigned char *out, int32_t outLength, int32_t *returned)
 {
     (void)card; (void)code; (void)in; (void)inLength; (void)out; (void)outLength;
     *returned = 0;
     return SCARD_S_SUCCESS;
 }
 
-int32_t SCardTransmit(int32_t card, const void *sendPci, const unsigned char *apdu, int32_t length, void *recvPci, unsigned char *recv, int32_t *recvLength)
+int32_t SCardTransmit(intptr_t card, const void *sendPci, const unsigned char *apdu, int32_t length, void *recvPci, unsigned char *recv, int32_t *recvLength)
 {
     unsigned char mem[1024], psc[3];
     int address, n;
@@ -121,15 +131,21 @@ int32_t SCardTransmit(int32_t card, const void *sendPci, const unsigned char *ap
         *recvLength = 5;
         return SCARD_S_SUCCESS;
     case 0xB2: /* read */
+        if (address + n > 1024)
+            return refuse(recv, recvLength, 0x6B, 0x00);
         for (int i = 0; i < n; i++)
-            recv[i] = address + i < 1022 ? mem[address + i] : address + i < 1024 ? 0xFF : 0;
+            recv[i] = address + i < 1022 ? mem[address + i] : 0xFF;
         recv[n] = 0x90;
         recv[n + 1] = 0x00;
         *recvLength = n + 2;
         return SCARD_S_SUCCESS;
     case 0xD0: /* write */
-        if (!verified || address + n > 1024 || length < 5 + n)
+        if (length < 5 + n)
             return SCARD_E_INVALID_VALUE;
+        if (!verified)
+            return refuse(recv, recvLength, 0x69, 0x82);
+        if (address + n > 1024)
+            return refuse(recv, recvLength, 0x6B, 0x00);
         for (int i = 0; i < n; i++) {
             if (address + i >= 1022)
                 psc[address + i - 1022] = apdu[5 + i];

@@ -227,12 +227,12 @@ namespace DorsaVo.BaseCom.Com
         /// </summary>
         private void GetFinger()
         {
-            try
+            while (true)
             {
-                while (true)
+                try
                 {
-                    // Polls every 500 ms; the loop has no exit and ends only through Abort or an
-                    // exception.
+                    // Polls every 500 ms; the loop has no exit and ends only through Abort. A
+                    // capture that throws is dropped and polling goes on.
                     Thread.Sleep(500);
 
                     //获取图片
@@ -246,7 +246,7 @@ namespace DorsaVo.BaseCom.Com
                         {
                             #region 转成图片
 
-                            // A missing or short finger.bmp throws and silently stops capture; its
+                            // A missing or short finger.bmp throws and drops this capture; its
                             // first 1078 bytes are the bitmap header plus palette.
                             byte[] head = System.IO.File.ReadAllBytes(System.IO.Path.Combine(Application.StartupPath, "finger.bmp"));
                             byte[] img = new byte[sd.Length + 1078];
@@ -280,9 +280,9 @@ namespace DorsaVo.BaseCom.Com
                         }
                     }
                 }
-            }
-            catch (Exception)
-            {
+                catch (Exception)
+                {
+                }
             }
         }
 

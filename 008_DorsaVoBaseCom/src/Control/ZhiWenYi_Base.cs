@@ -182,7 +182,7 @@ namespace DorsaVo.BaseCom.Control
                         {
                             bol = this.CheckVerZW(ref tempzwbuffer1, tempzwbuffer2);
                         }
-                        if (zwprinttimes == 3)
+                        if (zwprinttimes == 3 && bol)
                         {
                             bol = this.GetZW(ref tempzwbuffer1);
                         }
@@ -379,7 +379,7 @@ namespace DorsaVo.BaseCom.Control
             {
                 return false;
             }
-            if (this.GetZWHandle == null)
+            if (this.CheckVerZWHandle == null)
             {
                 return true;
             }

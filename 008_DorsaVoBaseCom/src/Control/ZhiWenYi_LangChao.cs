@@ -76,9 +76,14 @@ namespace DorsaVo.BaseCom.Control
             Graphics objGraphics = System.Drawing.Graphics.FromImage(objImage);
             objGraphics.Clear(Color.White);
             SolidBrush objSolidBrush = new SolidBrush(Color.FromArgb(150, Color.Blue));
-            objGraphics.DrawString("输入指纹", new Font("楷体", 30.0f, FontStyle.Bold, GraphicsUnit.Pixel), objSolidBrush, 25.0f, 40.0f);
-            objGraphics.DrawString(DateTime.Now.ToString("yyyy-MM-dd"), new Font("楷体", 30.0f, FontStyle.Regular, GraphicsUnit.Pixel), objSolidBrush, 15.0f, 100.0f);
-            objGraphics.DrawString(DateTime.Now.ToString("HH:mm:ss"), new Font("楷体", 30.0f, FontStyle.Bold, GraphicsUnit.Pixel), objSolidBrush, 25.0f, 160.0f);
+            Font objBoldFont = new Font("楷体", 30.0f, FontStyle.Bold, GraphicsUnit.Pixel);
+            Font objFont = new Font("楷体", 30.0f, FontStyle.Regular, GraphicsUnit.Pixel);
+            objGraphics.DrawString("输入指纹", objBoldFont, objSolidBrush, 25.0f, 40.0f);
+            objGraphics.DrawString(DateTime.Now.ToString("yyyy-MM-dd"), objFont, objSolidBrush, 15.0f, 100.0f);
+            objGraphics.DrawString(DateTime.Now.ToString("HH:mm:ss"), objBoldFont, objSolidBrush, 25.0f, 160.0f);
+            objBoldFont.Dispose();
+            objFont.Dispose();
+            objSolidBrush.Dispose();
             objGraphics.Dispose();
 
             ZwPhotoImg = objImage;
@@ -124,6 +129,10 @@ namespace DorsaVo.BaseCom.Control
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                axZenlano1.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -22,7 +22,7 @@ namespace DorsaVo.BaseCom.Model
 		{
 			get
 			{
-				ColumnValueInfo cv = this.columnDataList.Find((ColumnValueInfo _bdc) => _bdc.Name.Equals(cName));
+				ColumnValueInfo cv = this.columnDataList.Find((ColumnValueInfo _bdc) => _bdc.Name.Equals(cName.ToLower()));
 				if (cv != null)
 				{
 					return cv.Value;
@@ -36,7 +36,7 @@ namespace DorsaVo.BaseCom.Model
 		}
 		public string GetValueStr(string cName)
 		{
-			ColumnValueInfo cv = this.columnDataList.Find((ColumnValueInfo _bdc) => _bdc.Name.Equals(cName));
+			ColumnValueInfo cv = this.columnDataList.Find((ColumnValueInfo _bdc) => _bdc.Name.Equals(cName.ToLower()));
 			if (cv != null)
 			{
 				return cv.ValueStr;

@@ -11,7 +11,7 @@ namespace DorsaVo.BaseCom.Util
         public static void Serializ(object SerialObject, string FilePath)
         {
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter serializer = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-            using (Stream ms = File.Open(FilePath, FileMode.OpenOrCreate))
+            using (Stream ms = File.Open(FilePath, FileMode.Create))
             {
                 serializer.Serialize(ms, SerialObject);
                 ms.Close();
@@ -177,7 +177,7 @@ namespace DorsaVo.BaseCom.Util
         {
             hexString = hexString.Replace(" ", "");
             if ((hexString.Length % 2) != 0)
-                hexString += " ";
+                hexString += "0";
 
             byte[] returnBytes = new byte[hexString.Length / 2];
             for (int i = 0; i < returnBytes.Length; i++)
@@ -196,8 +196,9 @@ namespace DorsaVo.BaseCom.Util
         {
             Graphics g = Graphics.FromImage(img);
 
-            SolidBrush b = new SolidBrush(Color.FromArgb(150, Color.Red));
-            g.DrawString(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), new Font("楷体", 15, FontStyle.Bold, GraphicsUnit.Pixel), b, 5, 5);
+            using (SolidBrush b = new SolidBrush(Color.FromArgb(150, Color.Red)))
+            using (Font f = new Font("楷体", 15, FontStyle.Bold, GraphicsUnit.Pixel))
+                g.DrawString(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), f, b, 5, 5);
             g.Dispose();
             return img;
         }
