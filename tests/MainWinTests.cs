@@ -37,7 +37,8 @@ public class MainWinTests
             Assert.Equal(bytes, new WebClient().DownloadData(win.getLocalUrl(id)));
             Assert.Equal(Convert.ToBase64String(bytes), win.getFileBase64Str(id));
             Assert.Equal("", win.getFileBase64Str("absent"));
-            Assert.Empty(new WebClient().DownloadData(win.getLocalUrl("absent")));
+            WebException missing = Assert.Throws<WebException>(() => new WebClient().DownloadData(win.getLocalUrl("absent")));
+            Assert.Equal(HttpStatusCode.NotFound, ((HttpWebResponse)missing.Response).StatusCode);
         });
     }
 

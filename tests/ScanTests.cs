@@ -154,10 +154,22 @@ public class ScanTests
                 Ui.Menu(window, "tsmiCmsPInsertP");
                 Assert.Equal(new[] { "页 01", "页 02", "页 03", "页 04" }, Pages(window).ConvertAll(p => p.name).ToArray());
                 Assert.Same(second, Pages(window)[2]);
+                // Deleting the page open in the editor, or clearing the document's pages, closes the editor.
+                Twain.MyControls.ImgDealControl editor = Ui.Field<Twain.MyControls.ImgDealControl>(window, "imgDealControl");
                 Select(window, 0, 0);
+                Pages(window)[0].img = TestSupport.Pattern(Color.Red, 5);
+                Ui.Menu(window, "tsmiCmsPEditPic");
+                Assert.True(editor.Visible);
                 Ui.Menu(window, "tsmiCmsPDeletePage");
+                Assert.False(editor.Visible || Ui.Field<ToolStripMenuItem>(window, "menuPic").Enabled);
                 Assert.Equal(new[] { "页 01", "页 02", "页 03" }, Pages(window).ConvertAll(p => p.name).ToArray());
                 Assert.Equal("页 01", Ui.Field<TreeView>(window, "tvCatalog").Nodes[0].Nodes[0].Text);
+                Select(window, 0, 0);
+                Pages(window)[0].img = TestSupport.Pattern(Color.Red, 5);
+                Ui.Menu(window, "tsmiCmsPEditPic");
+                Select(window, 0);
+                Ui.Menu(window, "tsmiCmsDClearP");
+                Assert.False(editor.Visible || Ui.Field<ToolStripMenuItem>(window, "menuPic").Enabled);
                 Ui.Menu(window, "tsmiMenuDealExit");
             });
             window.ShowDialog();
@@ -206,6 +218,22 @@ public class ScanTests
                 Assert.Equal(new Size(300, 200), shown());
                 editor.ImgUnDo();
                 Assert.Equal(new Size(300, 200), shown());
+                // On a large page, an undo straight after a step waits until the page's temp file
+                // is written.
+                Bitmap noise = new Bitmap(3000, 2000);
+                BitmapData data = noise.LockBits(new Rectangle(0, 0, 3000, 2000), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
+                byte[] bytes = new byte[data.Stride * 2000];
+                new Random(1).NextBytes(bytes);
+                for (int i = 3; i < bytes.Length; i += 4)
+                    bytes[i] = 255;
+                System.Runtime.InteropServices.Marshal.Copy(bytes, 0, data.Scan0, bytes.Length);
+                noise.UnlockBits(data);
+                int corner = noise.GetPixel(2999, 1999).ToArgb();
+                Pages(window)[0].img = noise;
+                Ui.Menu(window, "tsmiCmsPEditPic");
+                Ui.Menu(window, "tsmiMenuPicRotate90");
+                editor.ImgUnDo();
+                Assert.Equal(corner, Ui.Field<Bitmap>(editor, "m_CurImgDealImg").GetPixel(2999, 1999).ToArgb());
                 Ui.Menu(window, "tsmiMenuDealExit");
             });
             window.ShowDialog();

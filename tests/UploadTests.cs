@@ -84,9 +84,9 @@ public class UploadTests
             // The server's own answer: flag "0" and its message.
             Ui.AnswerMessageBox(DialogResult.OK, messages);
             Assert.Equal("", Ui.Win.uploadFile("0", url + "/login", id));
-            // A server that answers nothing.
+            // A server that answers nothing: the window's own listener serving an empty file.
             Ui.AnswerMessageBox(DialogResult.OK, messages);
-            Assert.Equal("", Ui.Win.uploadFile("0", Ui.Win.getLocalUrl("none"), id));
+            Assert.Equal("", Ui.Win.uploadFile("0", Ui.Win.getLocalUrl(UploadUtil.SaveLocalFile(new byte[0])), id));
             // No server at all.
             Ui.AnswerMessageBox(DialogResult.OK, messages);
             Assert.Equal("", Ui.Win.uploadFile("0", "http://127.0.0.1:1/upload", id));

@@ -293,6 +293,7 @@ namespace Twain
                 p.RemoveImg();
             }
             tncP.Clear();
+            imgDealControl.Close(true);
         }
         private void DScanPStep()
         {
@@ -340,6 +341,7 @@ namespace Twain
                 return;
             }
             p.RemoveImg();
+            imgDealControl.Close(true);
             int pi = tnP.Index;
             TreeNode tnD = tnP.Parent;
             tnP.Remove();

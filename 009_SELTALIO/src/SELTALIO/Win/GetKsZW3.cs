@@ -252,8 +252,6 @@ namespace SELTALIO.Win
 
         protected override void OnClosing(CancelEventArgs e)
         {
-            axDoccameraOcx1.bStopPlay();
-            axDoccameraOcx1.Dispose();
             try
             {
                 // The catch also absorbs the case where capture never started and the field is
@@ -261,6 +259,8 @@ namespace SELTALIO.Win
                 thrDoGetFace.Abort();
             }
             catch { }
+            axDoccameraOcx1.bStopPlay();
+            axDoccameraOcx1.Dispose();
             base.OnClosing(e);
         }
 
@@ -372,10 +372,9 @@ namespace SELTALIO.Win
                 img.Dispose();
                 return;
             }
-            // The flag and feature buffer are set before the image reaches the picture box. The
-            // previous image is disposed on the UI thread.
-            _isgetface = true;
-            _Face_Buffer = _feature;
+            // On the UI thread the image reaches the picture box before the flag and feature buffer
+            // are set, so OK never sees the flag without its image. The previous image is disposed
+            // there too.
             this.Invoke(new Action(() =>
             {
                 if (pbFacePhoto.Image != null)
@@ -383,6 +382,8 @@ namespace SELTALIO.Win
                     pbFacePhoto.Image.Dispose();
                 }
                 pbFacePhoto.Image = img;
+                _isgetface = true;
+                _Face_Buffer = _feature;
             }));
         }
     }

@@ -181,6 +181,7 @@ namespace SELTALIO.Win
                 }
                 catch (Exception)
                 {
+                    httpCxt.Response.StatusCode = 404;
                 }
                 finally
                 {
@@ -922,8 +923,9 @@ namespace SELTALIO.Win
                     {
                         report.Show(true);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        this.alert(ex.Message, "打印加载失败");
                     }
                 }));
                 report.Dispose();

@@ -116,7 +116,7 @@ namespace SELTALIO.Win
             if (FaceFeatureCom.recordFaceRect.Left > 0)  //采集出人脸
             {
                 Graphics g = Graphics.FromImage(image);
-                g.DrawRectangle(new Pen(Brushes.LightSeaGreen, 1), FaceFeatureCom.recordFaceRect);
+                g.DrawRectangle(Pens.LightSeaGreen, FaceFeatureCom.recordFaceRect);
                 g.Dispose();
             }
         }

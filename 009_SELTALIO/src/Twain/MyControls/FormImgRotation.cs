@@ -36,6 +36,7 @@ namespace Twain.MyControls
             g.DrawLine(penb,0,79,159,79);
             g.DrawLine(penb,79,0,79,159);
             g.Dispose();
+            penb.Dispose();
             pbRoImg.Image = m_RoImg;
 
 
@@ -143,7 +144,7 @@ namespace Twain.MyControls
             if (isPaintPoint)
             {
                 Graphics g = e.Graphics;
-                g.DrawLine(new Pen(Color.Red), poiSelectPoint.X,poiSelectPoint.Y, 79, 79);
+                g.DrawLine(Pens.Red, poiSelectPoint.X,poiSelectPoint.Y, 79, 79);
             }
         }
 

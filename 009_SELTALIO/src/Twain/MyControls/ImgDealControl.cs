@@ -330,7 +330,7 @@ namespace Twain.MyControls
                     // just inside that edge.
                     if (sx > m_panContainer.Width - 2 || sx < 2)
                     {
-                        if (sx > 0)
+                        if (sx >= 2)
                         {
                             sx = e.X - m_panContainer.Width + 2;
                         }
@@ -538,8 +538,8 @@ namespace Twain.MyControls
             m_ImgViewStepNum = m_ImgViewStepMin;
             // Creates entry 0 and moves the index to 0; marking it saved keeps the save button off
             // until the first edit.
-            ImageDealListAdd(ImgDealType.Load, img);
             m_ImgSaveDealIndex = 0;
+            ImageDealListAdd(ImgDealType.Load, img);
 
             Visible = true;
             Enabled = true;
@@ -610,11 +610,12 @@ namespace Twain.MyControls
                         height = m_pbImg.Height - 1 - startY;
                     }
                     //白框
-                    g.DrawRectangle(new Pen(Color.White), new Rectangle(startX, startY, width, height));
+                    g.DrawRectangle(Pens.White, new Rectangle(startX, startY, width, height));
                     //蓝框
                     Pen biaoji = new Pen(Color.Blue, 1);
                     biaoji.DashPattern = new float[] { 2, 2, 6, 2 };
                     g.DrawRectangle(biaoji, new Rectangle(startX, startY, width, height));
+                    biaoji.Dispose();
                 }
             }
 		}
@@ -758,7 +759,11 @@ namespace Twain.MyControls
             {
                 m_CurImgDealImg.Dispose();
                 m_CurImgDealFile = idc.ImgFile;                                //更新当前图像文件
-                Image img = FileTools.ImageFromFile(m_CurImgDealFile);
+                Image img;
+                lock (locksavedeleteObject)
+                {
+                    img = FileTools.ImageFromFile(m_CurImgDealFile);
+                }
                 m_CurImgDealImg = (Bitmap)img;
                 m_pbImg.Image = m_CurImgDealImg;
             }
