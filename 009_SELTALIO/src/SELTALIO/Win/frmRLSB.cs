@@ -87,9 +87,6 @@ namespace SELTALIO.Win
         /// <param name="e"></param>
         protected override void OnClosed(EventArgs e)
         {
-            // stop video device
-            viedio.ClosVideo();
-
             try
             {
                 thrDoThing.Abort();
@@ -98,6 +95,9 @@ namespace SELTALIO.Win
             {
                 ;
             }
+
+            // stop video device
+            viedio.ClosVideo();
             
             base.OnClosed(e);
         }
