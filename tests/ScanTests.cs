@@ -203,8 +203,8 @@ public class ScanTests
                 Select(window, 0, 0);
                 Ui.Menu(window, "tsmiCmsPEditPic");
                 Twain.MyControls.ImgDealControl editor = Ui.Field<Twain.MyControls.ImgDealControl>(window, "imgDealControl");
-                // Each step's image is written to its temp file on a thread; a person's pace
-                // leaves it time before an undo reads it back.
+                // Each step's image is written to its temp file on a thread; shown waits a
+                // person's pace between steps, then reads the displayed size.
                 Func<Size> shown = () => { TestSupport.Pump(300); return Ui.Field<Bitmap>(editor, "m_CurImgDealImg").Size; };
                 Assert.Equal(new Size(300, 200), shown());
                 Ui.Menu(window, "tsmiMenuPicRotate90");
