@@ -40,16 +40,16 @@ namespace AxTeldeNex
         /// remove accessors change only these fields, so handlers can be attached before the
         /// control is created and still fire later.
         /// </summary>
-        private _DZenlanoEvents_on_image_validEventHandler _DZenlanoEvents_on_image_validEvent;
-        private _DZenlanoEvents_on_feature_extractedEventHandler _DZenlanoEvents_on_feature_extractedEvent;
-        private _DZenlanoEvents_on_registerEventHandler _DZenlanoEvents_on_registerEvent;
-        private _DZenlanoEvents_on_register_tofileEventHandler _DZenlanoEvents_on_register_tofileEvent;
-        private _DZenlanoEvents_on_verifyEventHandler _DZenlanoEvents_on_verifyEvent;
-        private _DZenlanoEvents_on_verify_tofileEventHandler _DZenlanoEvents_on_verify_tofileEvent;
-        private System.EventHandler _DZenlanoEvents_on_finger_inEvent;
-        private System.EventHandler _DZenlanoEvents_on_finger_outEvent;
-        private _DZenlanoEvents_on_dev_statusEventHandler _DZenlanoEvents_on_dev_statusEvent;
-        private _DZenlanoEvents_on_firmware_upgradeEventHandler _DZenlanoEvents_on_firmware_upgradeEvent;
+        private _DZenlanoEvents_on_image_validEventHandler on_image_validHandlers;
+        private _DZenlanoEvents_on_feature_extractedEventHandler on_feature_extractedHandlers;
+        private _DZenlanoEvents_on_registerEventHandler on_registerHandlers;
+        private _DZenlanoEvents_on_register_tofileEventHandler on_register_tofileHandlers;
+        private _DZenlanoEvents_on_verifyEventHandler on_verifyHandlers;
+        private _DZenlanoEvents_on_verify_tofileEventHandler on_verify_tofileHandlers;
+        private System.EventHandler on_finger_inHandlers;
+        private System.EventHandler on_finger_outHandlers;
+        private _DZenlanoEvents_on_dev_statusEventHandler on_dev_statusHandlers;
+        private _DZenlanoEvents_on_firmware_upgradeEventHandler on_firmware_upgradeHandlers;
 
         /// <summary>
         /// The GUID passed to the base must match the ClsidAttribute on the class, because AxHost
@@ -431,11 +431,11 @@ namespace AxTeldeNex
         {
             add
             {
-                _DZenlanoEvents_on_image_validEvent += value;
+                on_image_validHandlers += value;
             }
             remove
             {
-                _DZenlanoEvents_on_image_validEvent -= value;
+                on_image_validHandlers -= value;
             }
         }
 
@@ -443,11 +443,11 @@ namespace AxTeldeNex
         {
             add
             {
-                _DZenlanoEvents_on_feature_extractedEvent += value;
+                on_feature_extractedHandlers += value;
             }
             remove
             {
-                _DZenlanoEvents_on_feature_extractedEvent -= value;
+                on_feature_extractedHandlers -= value;
             }
         }
 
@@ -455,11 +455,11 @@ namespace AxTeldeNex
         {
             add
             {
-                _DZenlanoEvents_on_registerEvent += value;
+                on_registerHandlers += value;
             }
             remove
             {
-                _DZenlanoEvents_on_registerEvent -= value;
+                on_registerHandlers -= value;
             }
         }
 
@@ -467,11 +467,11 @@ namespace AxTeldeNex
         {
             add
             {
-                _DZenlanoEvents_on_register_tofileEvent += value;
+                on_register_tofileHandlers += value;
             }
             remove
             {
-                _DZenlanoEvents_on_register_tofileEvent -= value;
+                on_register_tofileHandlers -= value;
             }
         }
 
@@ -479,11 +479,11 @@ namespace AxTeldeNex
         {
             add
             {
-                _DZenlanoEvents_on_verifyEvent += value;
+                on_verifyHandlers += value;
             }
             remove
             {
-                _DZenlanoEvents_on_verifyEvent -= value;
+                on_verifyHandlers -= value;
             }
         }
 
@@ -491,11 +491,11 @@ namespace AxTeldeNex
         {
             add
             {
-                _DZenlanoEvents_on_verify_tofileEvent += value;
+                on_verify_tofileHandlers += value;
             }
             remove
             {
-                _DZenlanoEvents_on_verify_tofileEvent -= value;
+                on_verify_tofileHandlers -= value;
             }
         }
 
@@ -506,11 +506,11 @@ namespace AxTeldeNex
         {
             add
             {
-                _DZenlanoEvents_on_finger_inEvent += value;
+                on_finger_inHandlers += value;
             }
             remove
             {
-                _DZenlanoEvents_on_finger_inEvent -= value;
+                on_finger_inHandlers -= value;
             }
         }
 
@@ -518,11 +518,11 @@ namespace AxTeldeNex
         {
             add
             {
-                _DZenlanoEvents_on_finger_outEvent += value;
+                on_finger_outHandlers += value;
             }
             remove
             {
-                _DZenlanoEvents_on_finger_outEvent -= value;
+                on_finger_outHandlers -= value;
             }
         }
 
@@ -530,11 +530,11 @@ namespace AxTeldeNex
         {
             add
             {
-                _DZenlanoEvents_on_dev_statusEvent += value;
+                on_dev_statusHandlers += value;
             }
             remove
             {
-                _DZenlanoEvents_on_dev_statusEvent -= value;
+                on_dev_statusHandlers -= value;
             }
         }
 
@@ -542,11 +542,11 @@ namespace AxTeldeNex
         {
             add
             {
-                _DZenlanoEvents_on_firmware_upgradeEvent += value;
+                on_firmware_upgradeHandlers += value;
             }
             remove
             {
-                _DZenlanoEvents_on_firmware_upgradeEvent -= value;
+                on_firmware_upgradeHandlers -= value;
             }
         }
 
@@ -559,9 +559,7 @@ namespace AxTeldeNex
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_add_template_to_cacheDB", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_add_template_to_cacheDB(fhandle, fv_id, tpl, tpl_len);
-            return returnValue;
+            return ocx.fv_add_template_to_cacheDB(fhandle, fv_id, tpl, tpl_len);
         }
 
         /// <summary>
@@ -572,9 +570,7 @@ namespace AxTeldeNex
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_set_identify_para", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_set_identify_para(mod, fhandle);
-            return returnValue;
+            return ocx.fv_set_identify_para(mod, fhandle);
         }
 
         /// <summary>
@@ -585,9 +581,7 @@ namespace AxTeldeNex
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_load_bmp", ActiveXInvokeKind.MethodInvoke);
-            object returnValue = default(object);
-            returnValue = ocx.fv_load_bmp(filename);
-            return returnValue;
+            return ocx.fv_load_bmp(filename);
         }
 
         /// <summary>
@@ -598,36 +592,28 @@ namespace AxTeldeNex
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_destory_bmp", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_destory_bmp(bhandle);
-            return returnValue;
+            return ocx.fv_destory_bmp(bhandle);
         }
 
         public virtual short fv_verify_tpl_file(object tpl, string filename)
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_verify_tpl_file", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_verify_tpl_file(tpl, filename);
-            return returnValue;
+            return ocx.fv_verify_tpl_file(tpl, filename);
         }
 
         public virtual short fv_verify_file_file(string templatefile, string tplfile_registered)
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_verify_file_file", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_verify_file_file(templatefile, tplfile_registered);
-            return returnValue;
+            return ocx.fv_verify_file_file(templatefile, tplfile_registered);
         }
 
         public virtual short fv_verify_file_tpl(string templatefile, object tpl)
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_verify_file_tpl", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_verify_file_tpl(templatefile, tpl);
-            return returnValue;
+            return ocx.fv_verify_file_tpl(templatefile, tpl);
         }
 
         /// <summary>
@@ -638,9 +624,7 @@ namespace AxTeldeNex
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_identify_file", ActiveXInvokeKind.MethodInvoke);
-            int returnValue = default(int);
-            returnValue = ocx.fv_identify_file(templatefile, tpl_list);
-            return returnValue;
+            return ocx.fv_identify_file(templatefile, tpl_list);
         }
 
         /// <summary>
@@ -650,9 +634,7 @@ namespace AxTeldeNex
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("MyTest2", ActiveXInvokeKind.MethodInvoke);
-            int returnValue = default(int);
-            returnValue = ocx.MyTest2(myPara);
-            return returnValue;
+            return ocx.MyTest2(myPara);
         }
 
         /// <summary>
@@ -663,9 +645,7 @@ namespace AxTeldeNex
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_get_templateExt", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_get_templateExt(ref tpl, ref len);
-            return returnValue;
+            return ocx.fv_get_templateExt(ref tpl, ref len);
         }
 
         /// <summary>
@@ -676,18 +656,14 @@ namespace AxTeldeNex
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_firmware_upgrade", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_firmware_upgrade(filename);
-            return returnValue;
+            return ocx.fv_firmware_upgrade(filename);
         }
 
         public virtual short fv_upgrade_progress()
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_upgrade_progress", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_upgrade_progress();
-            return returnValue;
+            return ocx.fv_upgrade_progress();
         }
 
         /// <summary>
@@ -697,9 +673,7 @@ namespace AxTeldeNex
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_get_template_from_file", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_get_template_from_file(filename, ref tpl, ref len);
-            return returnValue;
+            return ocx.fv_get_template_from_file(filename, ref tpl, ref len);
         }
 
         /// <summary>
@@ -721,18 +695,14 @@ namespace AxTeldeNex
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_engine_init", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_engine_init();
-            return returnValue;
+            return ocx.fv_engine_init();
         }
 
         public virtual short fv_engine_uinit()
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_engine_uinit", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_engine_uinit();
-            return returnValue;
+            return ocx.fv_engine_uinit();
         }
 
         /// <summary>
@@ -743,18 +713,14 @@ namespace AxTeldeNex
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_start_register", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_start_register();
-            return returnValue;
+            return ocx.fv_start_register();
         }
 
         public virtual short fv_stop_register()
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_stop_register", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_stop_register();
-            return returnValue;
+            return ocx.fv_stop_register();
         }
 
         /// <summary>
@@ -764,18 +730,14 @@ namespace AxTeldeNex
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_start_verify", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_start_verify();
-            return returnValue;
+            return ocx.fv_start_verify();
         }
 
         public virtual short fv_stop_verify()
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_stop_verify", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_stop_verify();
-            return returnValue;
+            return ocx.fv_stop_verify();
         }
 
         /// <summary>
@@ -785,9 +747,7 @@ namespace AxTeldeNex
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_get_template", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_get_template(ref tpl, ref len);
-            return returnValue;
+            return ocx.fv_get_template(ref tpl, ref len);
         }
 
         /// <summary>
@@ -798,18 +758,14 @@ namespace AxTeldeNex
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_save_template", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_save_template(filename, templatefile, tpl_len);
-            return returnValue;
+            return ocx.fv_save_template(filename, templatefile, tpl_len);
         }
 
         public virtual short fv_set_para(short para_type, short value)
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_set_para", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_set_para(para_type, value);
-            return returnValue;
+            return ocx.fv_set_para(para_type, value);
         }
 
         /// <summary>
@@ -819,9 +775,7 @@ namespace AxTeldeNex
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_get_para", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_get_para(para_type, ref ret);
-            return returnValue;
+            return ocx.fv_get_para(para_type, ref ret);
         }
 
         /// <summary>
@@ -832,9 +786,7 @@ namespace AxTeldeNex
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_verify_template", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_verify_template(cand, tp1);
-            return returnValue;
+            return ocx.fv_verify_template(cand, tp1);
         }
 
         /// <summary>
@@ -844,18 +796,14 @@ namespace AxTeldeNex
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_identify_template", ActiveXInvokeKind.MethodInvoke);
-            int returnValue = default(int);
-            returnValue = ocx.fv_identify_template(cand, tpl_list);
-            return returnValue;
+            return ocx.fv_identify_template(cand, tpl_list);
         }
 
         public virtual short fv_encode_template(object tpl, string ctemplate)
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_encode_template", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_encode_template(tpl, ctemplate);
-            return returnValue;
+            return ocx.fv_encode_template(tpl, ctemplate);
         }
 
         /// <summary>
@@ -866,9 +814,7 @@ namespace AxTeldeNex
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_decode_template", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_decode_template(ctemplate, ref tpl);
-            return returnValue;
+            return ocx.fv_decode_template(ctemplate, ref tpl);
         }
 
         /// <summary>
@@ -879,18 +825,14 @@ namespace AxTeldeNex
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_creat_cacheDB", ActiveXInvokeKind.MethodInvoke);
-            object returnValue = default(object);
-            returnValue = ocx.fv_creat_cacheDB();
-            return returnValue;
+            return ocx.fv_creat_cacheDB();
         }
 
         public virtual short fv_free_cacheDB(object fhandle)
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_free_cacheDB", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_free_cacheDB(fhandle);
-            return returnValue;
+            return ocx.fv_free_cacheDB(fhandle);
         }
 
         /// <summary>
@@ -900,9 +842,7 @@ namespace AxTeldeNex
         {
             if (ocx == null)
                 throw new AxHost.InvalidActiveXStateException("fv_add_tpl_file_to_cacheDB", ActiveXInvokeKind.MethodInvoke);
-            short returnValue = default(short);
-            returnValue = ocx.fv_add_tpl_file_to_cacheDB(fhandle, fv_id, templatefile);
-            return returnValue;
+            return ocx.fv_add_tpl_file_to_cacheDB(fhandle, fv_id, templatefile);
         }
 
         /// <summary>
@@ -962,43 +902,43 @@ namespace AxTeldeNex
         /// </summary>
         internal void RaiseOnon_image_valid(object sender, _DZenlanoEvents_on_image_validEvent e)
         {
-            if (_DZenlanoEvents_on_image_validEvent != null)
-            _DZenlanoEvents_on_image_validEvent(sender, e);
+            if (on_image_validHandlers != null)
+                on_image_validHandlers(sender, e);
         }
         internal void RaiseOnon_feature_extracted(object sender, _DZenlanoEvents_on_feature_extractedEvent e)
         {
-            if (_DZenlanoEvents_on_feature_extractedEvent != null)
-            _DZenlanoEvents_on_feature_extractedEvent(sender, e);
+            if (on_feature_extractedHandlers != null)
+                on_feature_extractedHandlers(sender, e);
         }
         internal void RaiseOnon_register(object sender, _DZenlanoEvents_on_registerEvent e)
         {
-            if (_DZenlanoEvents_on_registerEvent != null)
-            _DZenlanoEvents_on_registerEvent(sender, e);
+            if (on_registerHandlers != null)
+                on_registerHandlers(sender, e);
         }
         internal void RaiseOnon_register_tofile(object sender, _DZenlanoEvents_on_register_tofileEvent e)
         {
-            if (_DZenlanoEvents_on_register_tofileEvent != null)
-            _DZenlanoEvents_on_register_tofileEvent(sender, e);
+            if (on_register_tofileHandlers != null)
+                on_register_tofileHandlers(sender, e);
         }
         internal void RaiseOnon_verify(object sender, _DZenlanoEvents_on_verifyEvent e)
         {
-            if (_DZenlanoEvents_on_verifyEvent != null)
-            _DZenlanoEvents_on_verifyEvent(sender, e);
+            if (on_verifyHandlers != null)
+                on_verifyHandlers(sender, e);
         }
         internal void RaiseOnon_verify_tofile(object sender, _DZenlanoEvents_on_verify_tofileEvent e)
         {
-            if (_DZenlanoEvents_on_verify_tofileEvent != null)
-            _DZenlanoEvents_on_verify_tofileEvent(sender, e);
+            if (on_verify_tofileHandlers != null)
+                on_verify_tofileHandlers(sender, e);
         }
         internal void RaiseOnon_finger_in(object sender, System.EventArgs e)
         {
-            if (_DZenlanoEvents_on_finger_inEvent != null)
-            _DZenlanoEvents_on_finger_inEvent(sender, e);
+            if (on_finger_inHandlers != null)
+                on_finger_inHandlers(sender, e);
         }
         internal void RaiseOnon_finger_out(object sender, System.EventArgs e)
         {
-            if (_DZenlanoEvents_on_finger_outEvent != null)
-            _DZenlanoEvents_on_finger_outEvent(sender, e);
+            if (on_finger_outHandlers != null)
+                on_finger_outHandlers(sender, e);
         }
 
         /// <summary>
@@ -1007,16 +947,16 @@ namespace AxTeldeNex
         /// </summary>
         internal void RaiseOnon_dev_status(object sender, _DZenlanoEvents_on_dev_statusEvent e)
         {
-            if (_DZenlanoEvents_on_dev_statusEvent != null)
-            _DZenlanoEvents_on_dev_statusEvent(sender, e);
+            if (on_dev_statusHandlers != null)
+                on_dev_statusHandlers(sender, e);
         }
         /// <summary>
         /// Passes on upgrade events started by fv_firmware_upgrade.
         /// </summary>
         internal void RaiseOnon_firmware_upgrade(object sender, _DZenlanoEvents_on_firmware_upgradeEvent e)
         {
-            if (_DZenlanoEvents_on_firmware_upgradeEvent != null)
-            _DZenlanoEvents_on_firmware_upgradeEvent(sender, e);
+            if (on_firmware_upgradeHandlers != null)
+                on_firmware_upgradeHandlers(sender, e);
         }
 
     }
