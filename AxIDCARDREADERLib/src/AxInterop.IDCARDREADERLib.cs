@@ -402,8 +402,7 @@ namespace AxIDCARDREADERLib
                 throw new AxHost.InvalidActiveXStateException("PicCode", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
             // The bool result is returned unchanged; the wrapper does nothing further on false.
-            bool ret = this.ocx.PicCode();
-            return ret;
+            return this.ocx.PicCode();
         }
 
         /// <summary>
@@ -416,8 +415,7 @@ namespace AxIDCARDREADERLib
             {
                 throw new AxHost.InvalidActiveXStateException("ReadCard", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            string ret = this.ocx.ReadCard();
-            return ret;
+            return this.ocx.ReadCard();
         }
 
         /// <summary>
