@@ -42,8 +42,7 @@ namespace AxJalvaRen {
             if ((this.ocx == null)) {
                 throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("Initial", System.Windows.Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int returnValue = this.ocx.Initial();
-            return returnValue;
+            return this.ocx.Initial();
         }
         
         public virtual int StartRunEx(int devIndex, int resWidth, int resHeight, int runMode) {
@@ -52,8 +51,7 @@ namespace AxJalvaRen {
             }
             // The int result comes straight from the control and is not interpreted here. Callers
             // must check it against the control's own codes.
-            int returnValue = this.ocx.StartRunEx(devIndex, resWidth, resHeight, runMode);
-            return returnValue;
+            return this.ocx.StartRunEx(devIndex, resWidth, resHeight, runMode);
         }
         
         public virtual void OpenAutomaticExposure(bool bIsOpenAE) {
@@ -67,24 +65,21 @@ namespace AxJalvaRen {
             if ((this.ocx == null)) {
                 throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("Destory", System.Windows.Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int returnValue = this.ocx.Destory();
-            return returnValue;
+            return this.ocx.Destory();
         }
         
         public virtual int CaptureImage(string fileName) {
             if ((this.ocx == null)) {
                 throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("CaptureImage", System.Windows.Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int returnValue = this.ocx.CaptureImage(fileName);
-            return returnValue;
+            return this.ocx.CaptureImage(fileName);
         }
         
         public virtual int SetImageColorMode(int index) {
             if ((this.ocx == null)) {
                 throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("SetImageColorMode", System.Windows.Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int returnValue = this.ocx.SetImageColorMode(index);
-            return returnValue;
+            return this.ocx.SetImageColorMode(index);
         }
         
         public virtual void SetImageDPI(int ndpi) {
@@ -102,40 +97,35 @@ namespace AxJalvaRen {
             if ((this.ocx == null)) {
                 throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("SetCurrentDevDPI", System.Windows.Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int returnValue = this.ocx.SetCurrentDevDPI(xdpi, ydpi);
-            return returnValue;
+            return this.ocx.SetCurrentDevDPI(xdpi, ydpi);
         }
         
         public virtual int AutoCrop(bool adjustSkew) {
             if ((this.ocx == null)) {
                 throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("AutoCrop", System.Windows.Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int returnValue = this.ocx.AutoCrop(adjustSkew);
-            return returnValue;
+            return this.ocx.AutoCrop(adjustSkew);
         }
         
         public virtual int SetBrightness(int briNum) {
             if ((this.ocx == null)) {
                 throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("SetBrightness", System.Windows.Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int returnValue = this.ocx.SetBrightness(briNum);
-            return returnValue;
+            return this.ocx.SetBrightness(briNum);
         }
         
         public virtual int EncodeBase64(string fileNameSrc, string fileNameDst) {
             if ((this.ocx == null)) {
                 throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("EncodeBase64", System.Windows.Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int returnValue = this.ocx.EncodeBase64(fileNameSrc, fileNameDst);
-            return returnValue;
+            return this.ocx.EncodeBase64(fileNameSrc, fileNameDst);
         }
         
         public virtual int SetImageFormat(int imageFormatIndex) {
             if ((this.ocx == null)) {
                 throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("SetImageFormat", System.Windows.Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int returnValue = this.ocx.SetImageFormat(imageFormatIndex);
-            return returnValue;
+            return this.ocx.SetImageFormat(imageFormatIndex);
         }
         
         /// <summary>
@@ -146,8 +136,7 @@ namespace AxJalvaRen {
             if ((this.ocx == null)) {
                 throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("JpegToPdf", System.Windows.Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int returnValue = this.ocx.JpegToPdf(jpegFileNames, pdfFileName);
-            return returnValue;
+            return this.ocx.JpegToPdf(jpegFileNames, pdfFileName);
         }
         
         public virtual int AddWaterMark(int nPosition, string waterText, string strFontName, int nAutoHeight, int nFontHeight, int nFontColor, int nEmptyFont, int nDegree45, int nItalic, int nUnderLine, int nStrikeOut, int nFontWeight, int nTrans) {
@@ -156,8 +145,7 @@ namespace AxJalvaRen {
             }
             // All thirteen arguments are passed by position, so their order must stay exactly as
             // the COM method declares it.
-            int returnValue = this.ocx.AddWaterMark(nPosition, waterText, strFontName, nAutoHeight, nFontHeight, nFontColor, nEmptyFont, nDegree45, nItalic, nUnderLine, nStrikeOut, nFontWeight, nTrans);
-            return returnValue;
+            return this.ocx.AddWaterMark(nPosition, waterText, strFontName, nAutoHeight, nFontHeight, nFontColor, nEmptyFont, nDegree45, nItalic, nUnderLine, nStrikeOut, nFontWeight, nTrans);
         }
         
         protected override void CreateSink() {
