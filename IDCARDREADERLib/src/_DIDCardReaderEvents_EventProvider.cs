@@ -11,12 +11,12 @@ internal sealed partial class _DIDCardReaderEvents_EventProvider : _DIDCardReade
 
     private void Init()
     {
-        System.Runtime.InteropServices.ComTypes.IConnectionPoint pCP = null;
+        System.Runtime.InteropServices.ComTypes.IConnectionPoint connectionPoint = null;
         // IID of the outgoing event interface; FindConnectionPoint looks it up among the points
         // the container advertises.
-        Guid g = new Guid((int)0x6cd61215, (short)0x6b5a, (short)0x462a, 0xab, 0x1f, 0x2d, 0xa3, 0xf, 0x40, 0x41, 100);
-        this.m_ConnectionPointContainer.FindConnectionPoint(ref g, out pCP);
-        this.m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)pCP;
+        Guid eventsInterfaceId = new Guid(0x6cd61215, 0x6b5a, 0x462a, 0xab, 0x1f, 0x2d, 0xa3, 0x0f, 0x40, 0x41, 0x64);
+        this.m_ConnectionPointContainer.FindConnectionPoint(ref eventsInterfaceId, out connectionPoint);
+        this.m_ConnectionPoint = connectionPoint;
         this.m_aEventSinkHelpers = new ArrayList();
     }
 
