@@ -31,73 +31,73 @@ namespace TeldeNex {
         public int m_dwCookie;
 
         public void on_image_valid(
-                        [In] bool success, 
-                        [In, Out] ref object data, 
-                        [In] int value)
+                        [In] bool valid, 
+                        [In, Out] ref object img, 
+                        [In] int img_len)
         {
             // With no handler attached the event is silently dropped, so a method returns normally
             // whether or not anyone listens.
             if(m_on_image_validDelegate != null) 
             {
-                // Data is passed by reference, so a value the handler assigns to data is carried
+                // img is passed by reference, so a value the handler assigns to img is carried
                 // back out through the [In, Out] parameter.
-                m_on_image_validDelegate(success, ref data, value);
+                m_on_image_validDelegate(valid, ref img, img_len);
                 return;
             }
         }
 
         public void on_feature_extracted(
-                        [In] short result)
+                        [In] short quality)
         {
             if(m_on_feature_extractedDelegate != null) 
             {
-                m_on_feature_extractedDelegate(result);
+                m_on_feature_extractedDelegate(quality);
                 return;
             }
         }
 
         public void on_register(
-                        [In] bool success, 
-                        [In, Out] ref object data, 
-                        [In] short value)
+                        [In] bool result, 
+                        [In, Out] ref object ptemplate, 
+                        [In] short tpl_len)
         {
             if(m_on_registerDelegate != null) 
             {
-                // Same by-reference rule as image events: the handler may replace data before
+                // Same by-reference rule as image events: the handler may replace ptemplate before
                 // control returns to the caller.
-                m_on_registerDelegate(success, ref data, value);
+                m_on_registerDelegate(result, ref ptemplate, tpl_len);
                 return;
             }
         }
 
         public void on_register_tofile(
-                        [In] bool success)
+                        [In] bool result)
         {
             if(m_on_register_tofileDelegate != null) 
             {
-                m_on_register_tofileDelegate(success);
+                m_on_register_tofileDelegate(result);
                 return;
             }
         }
 
         public void on_verify(
-                        [In] bool success, 
-                        [In, Out] ref object data, 
-                        [In] short value)
+                        [In] bool result, 
+                        [In, Out] ref object ptemplate, 
+                        [In] short ptl_len)
         {
             if(m_on_verifyDelegate != null) 
             {
-                m_on_verifyDelegate(success, ref data, value);
+                m_on_verifyDelegate(result, ref ptemplate, ptl_len);
                 return;
             }
         }
 
         public void on_verify_tofile(
-                        [In] bool success)
+                        [In] bool result)
         {
             if(m_on_verify_tofileDelegate != null) 
             {
-                m_on_verify_tofileDelegate(success);
+                m_on_verify_tofileDelegate(result);
                 return;
             }
         }
@@ -131,11 +131,11 @@ namespace TeldeNex {
         }
 
         public void on_firmware_upgrade(
-                        [In] bool success)
+                        [In] bool result)
         {
             if(m_on_firmware_upgradeDelegate != null) 
             {
-                m_on_firmware_upgradeDelegate(success);
+                m_on_firmware_upgradeDelegate(result);
                 return;
             }
         }

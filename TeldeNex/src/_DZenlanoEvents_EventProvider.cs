@@ -31,12 +31,12 @@ namespace TeldeNex
 		/// </summary>
 		private void Init()
 		{
-			IConnectionPoint tmpConnectionPoint = null;
+			IConnectionPoint connectionPoint = null;
             // IID of the event source interface. It must match the one the control exposes, or
             // FindConnectionPoint fails and the add that called Init throws.
-            Guid tmpIID = new Guid(0x05f898b1, 0xb56d, 0x409d,0x86,0x59,0x5d,0xb5,0x7b,0xbd,0x66,0xf4);
-			m_ConnectionPointContainer.FindConnectionPoint(ref tmpIID, out tmpConnectionPoint);
-			m_ConnectionPoint = tmpConnectionPoint;
+            Guid eventsInterfaceId = new Guid(0x05f898b1, 0xb56d, 0x409d,0x86,0x59,0x5d,0xb5,0x7b,0xbd,0x66,0xf4);
+			m_ConnectionPointContainer.FindConnectionPoint(ref eventsInterfaceId, out connectionPoint);
+			m_ConnectionPoint = connectionPoint;
 			// Starting a fresh list here is consistent because Init only runs after the previous
 			// list was dropped along with the connection point.
 			m_aEventSinkHelpers = new ArrayList();
