@@ -39,11 +39,11 @@ namespace DorsaVo.BaseCom.Control
 		}
 		private bool _CheckZW(byte[] ozw, byte[] nzw)
 		{
-			return AndrZWY.MacthZW(ozw, nzw);
+			return AndrZWY.MatchZW(ozw, nzw);
 		}
 		private bool _CheckVerZW(ref byte[] ozw, byte[] nzw)
 		{
-			return AndrZWY.MacthZW(ozw, nzw);
+			return AndrZWY.MatchZW(ozw, nzw);
 		}
 		protected override void Dispose(bool disposing)
 		{

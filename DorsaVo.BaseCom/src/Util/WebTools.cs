@@ -5,6 +5,7 @@ using System.Net;
 using System.Text;
 using System.Web;
 using System.Web.Script.Serialization;
+using DorsaVo.BaseCom.Model;
 
 namespace DorsaVo.BaseCom.Util
 {
@@ -18,12 +19,12 @@ namespace DorsaVo.BaseCom.Util
 		{
 			return HttpUtility.UrlDecode(str, Encoding.UTF8);
 		}
-		public static string ConvertToJsonStr(List<DorsaVo.BaseCom.Model.BaseDataModel> datalist)
+		public static string ConvertToJsonStr(List<BaseDataModel> datalist)
 		{
 			string jsonstr = "[";
 			for (int i = 0; i < datalist.Count; i++)
 			{
-				DorsaVo.BaseCom.Model.BaseDataModel data = datalist[i];
+				BaseDataModel data = datalist[i];
 				if (i > 0)
 				{
 					jsonstr += ",";
@@ -33,7 +34,7 @@ namespace DorsaVo.BaseCom.Util
 			jsonstr += "]";
 			return jsonstr;
 		}
-		private static string _ConvertToJsonStrData(DorsaVo.BaseCom.Model.BaseDataModel data)
+		private static string _ConvertToJsonStrData(BaseDataModel data)
 		{
 			string jsonstr = "{";
 			for (int i = 0; i < data.columnDataList.Count; i++)
@@ -42,15 +43,15 @@ namespace DorsaVo.BaseCom.Util
 				{
 					jsonstr += ",";
 				}
-				DorsaVo.BaseCom.Model.ColumnValueInfo cv = data.columnDataList[i];
+				ColumnValueInfo cv = data.columnDataList[i];
 				object cvalue = cv.Value;
-                if (cvalue != null && cv.ValueType.Equals(typeof(List<DorsaVo.BaseCom.Model.BaseDataModel>)))
+                if (cvalue != null && cv.ValueType.Equals(typeof(List<BaseDataModel>)))
 				{
-					jsonstr = jsonstr + "\"" + cv.Name + "\":" + WebTools.ConvertToJsonStr((List<DorsaVo.BaseCom.Model.BaseDataModel>)cvalue);
+					jsonstr = jsonstr + "\"" + cv.Name + "\":" + WebTools.ConvertToJsonStr((List<BaseDataModel>)cvalue);
                 }
-                else if (cvalue != null && cv.ValueType.Equals(typeof(DorsaVo.BaseCom.Model.BaseDataModel)))
+                else if (cvalue != null && cv.ValueType.Equals(typeof(BaseDataModel)))
                 {
-                    jsonstr = jsonstr + "\"" + cv.Name + "\":" + WebTools._ConvertToJsonStrData((DorsaVo.BaseCom.Model.BaseDataModel)cvalue);
+                    jsonstr = jsonstr + "\"" + cv.Name + "\":" + WebTools._ConvertToJsonStrData((BaseDataModel)cvalue);
                 }
                 else
 				{
@@ -60,16 +61,16 @@ namespace DorsaVo.BaseCom.Util
 			jsonstr += "}";
 			return jsonstr;
 		}
-		public static string ConvertToJsonStr(DorsaVo.BaseCom.Model.BaseDataModel data)
+		public static string ConvertToJsonStr(BaseDataModel data)
 		{
-            return WebTools.ConvertToJsonStr(new List<DorsaVo.BaseCom.Model.BaseDataModel>
+            return WebTools.ConvertToJsonStr(new List<BaseDataModel>
 			{
 				data
 			});
 		}
-        public static List<DorsaVo.BaseCom.Model.BaseDataModel> ConvertFromJsonStr(string jsonstr)
+        public static List<BaseDataModel> ConvertFromJsonStr(string jsonstr)
         {
-            List<DorsaVo.BaseCom.Model.BaseDataModel> datalist = new List<DorsaVo.BaseCom.Model.BaseDataModel>();
+            List<BaseDataModel> datalist = new List<BaseDataModel>();
             if (jsonstr == "")
             {
                 return datalist;
@@ -85,7 +86,7 @@ namespace DorsaVo.BaseCom.Util
                 object[] olist = (object[])json.DeserializeObject(jsonstr);
                 foreach (Dictionary<string, object> datahash in olist)
                 {
-                    DorsaVo.BaseCom.Model.BaseDataModel data = WebTools._ConvertFromJsonStrData(datahash);
+                    BaseDataModel data = WebTools._ConvertFromJsonStrData(datahash);
                     datalist.Add(data);
                 }
             }
@@ -94,9 +95,9 @@ namespace DorsaVo.BaseCom.Util
             }
             return datalist;
         }
-		private static DorsaVo.BaseCom.Model.BaseDataModel _ConvertFromJsonStrData(Dictionary<string, object> cvs)
+		private static BaseDataModel _ConvertFromJsonStrData(Dictionary<string, object> cvs)
 		{
-            DorsaVo.BaseCom.Model.BaseDataModel data = new DorsaVo.BaseCom.Model.BaseDataModel();
+            BaseDataModel data = new BaseDataModel();
             List<string> cnames = cvs.Keys.ToList<string>();
 			for (int i = 0; i < cnames.Count; i++)
 			{
@@ -110,7 +111,7 @@ namespace DorsaVo.BaseCom.Util
 				{
 					if (cvalue.GetType().Equals(typeof(object[])))
 					{
-						List<DorsaVo.BaseCom.Model.BaseDataModel> cvalue2 = new List<DorsaVo.BaseCom.Model.BaseDataModel>();
+						List<BaseDataModel> cvalue2 = new List<BaseDataModel>();
 						object[] objs = (object[])cvalue;
 						for (int j = 0; j < objs.Length; j++)
 						{
@@ -133,7 +134,7 @@ namespace DorsaVo.BaseCom.Util
 			}
 			return data;
 		}
-		public static List<DorsaVo.BaseCom.Model.BaseDataModel> GetWebData_Utf8_Post_Json(string url, string poststr)
+		public static List<BaseDataModel> GetWebData_Utf8_Post_Json(string url, string poststr)
 		{
 			WebClient webclient = new WebClient();
 			webclient.Headers.Add("Content-Type", "application/x-www-form-urlencoded");

@@ -13,24 +13,24 @@ namespace DorsaVo.BaseUtil
 		{
 			Exception errmsg = null;
 			bool IsAppSysInitDone = false;
-			Form f1 = new Form
+			Form splash = new Form
 			{
 				FormBorderStyle = FormBorderStyle.None,
 				StartPosition = FormStartPosition.CenterScreen,
 				Width = 400,
 				Height = 100
 			};
-			Label l1 = new Label
+			Label messageLabel = new Label
 			{
 				BorderStyle = BorderStyle.FixedSingle,
 				BackColor = Color.White,
 				AutoSize = false,
 				Dock = DockStyle.Fill,
 				TextAlign = ContentAlignment.MiddleCenter,
-				Text = ("系统正在加载中，请稍后……")
+				Text = "系统正在加载中，请稍后……"
 			};
-			f1.Controls.Add(l1);
-			appSysInitMessageLabel = l1;
+			splash.Controls.Add(messageLabel);
+			appSysInitMessageLabel = messageLabel;
 			new Thread(delegate()
 			{
 				while (Application.OpenForms.Count == 0)
@@ -46,16 +46,16 @@ namespace DorsaVo.BaseUtil
 				{
 					errmsg = error;
 				}
-				f1.Invoke(new Action(delegate()
+				splash.Invoke(new Action(delegate()
 				{
-					f1.Close();
-					f1.Dispose();
+					splash.Close();
+					splash.Dispose();
 				}));
 			})
 			{
 				IsBackground = true
 			}.Start();
-			f1.ShowDialog();
+			splash.ShowDialog();
 			appSysInitMessageLabel = null;
 			if (errmsg != null)
 			{

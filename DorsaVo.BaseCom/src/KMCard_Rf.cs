@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using DorsaVo.BaseCom.Model;
 
 namespace DorsaVo.BaseCom
 {
@@ -33,9 +34,9 @@ namespace DorsaVo.BaseCom
 				DorsaVo.BaseCom.Com.MwRfComCardReader.DisConnect();
 			}
 		}
-		public static DorsaVo.BaseCom.Model.BaseDataModel ReadCardInfo2()
+		public static BaseDataModel ReadCardInfo2()
 		{
-			DorsaVo.BaseCom.Model.BaseDataModel data = new DorsaVo.BaseCom.Model.BaseDataModel();
+			BaseDataModel data = new BaseDataModel();
 			DorsaVo.BaseCom.Com.MwRfComCardReader.Connect();
 			try
 			{
@@ -65,9 +66,9 @@ namespace DorsaVo.BaseCom
 			}
 			return data;
 		}
-		public static DorsaVo.BaseCom.Model.BaseDataModel ReadCardInfo()
+		public static BaseDataModel ReadCardInfo()
 		{
-			DorsaVo.BaseCom.Model.BaseDataModel data = new DorsaVo.BaseCom.Model.BaseDataModel();
+			BaseDataModel data = new BaseDataModel();
 			DorsaVo.BaseCom.Com.MwRfComCardReader.Connect();
 			try
 			{

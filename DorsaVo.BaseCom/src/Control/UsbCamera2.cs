@@ -35,7 +35,7 @@ namespace DorsaVo.BaseCom.Control {
                 // When the control is narrower than the panel, xx goes negative, the panel
                 // overhangs both sides equally, and picwcent is the visible share, e.g. 200 / 226
                 // ≈ 0.885.
-                picwcent = (double)w / 1.000 / (double)w1;
+                picwcent = (double)w / w1;
             }
         }
 

@@ -194,7 +194,7 @@ namespace DorsaVo.BaseCom
                             {
                                 byte[] fgv = new byte[512];
                                 // The first 256 bytes are copied from the raw image, not a second
-                                // template; MacthZW skips them and compares only the last 256.
+                                // template; MatchZW skips them and compares only the last 256.
                                 Array.Copy(sd, 0, fgv, 0, 256);
                                 Array.Copy(zv, 0, fgv, 256, 256);
 
@@ -224,7 +224,7 @@ namespace DorsaVo.BaseCom
         /// <param name="zw1">原始指纹</param>
         /// <param name="zw2">要对比的指纹</param>
         /// <returns></returns>
-        public static bool MacthZW(byte[] zw1, byte[] zw2)
+        public static bool MatchZW(byte[] zw1, byte[] zw2)
         {
             // Reverses the format built in GetFinger: gb2312 text, dash-separated decimals, with
             // the template starting at the 257th entry.

@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using DorsaVo.BaseCom.Model;
 
 namespace DorsaVo.BaseCom
 {
@@ -75,9 +76,9 @@ namespace DorsaVo.BaseCom
                 }
             }
         }
-        public static DorsaVo.BaseCom.Model.BaseDataModel ReadCardInfo()
+        public static BaseDataModel ReadCardInfo()
         {
-            DorsaVo.BaseCom.Model.BaseDataModel data = new DorsaVo.BaseCom.Model.BaseDataModel();
+            BaseDataModel data = new BaseDataModel();
             string dataStr = "";
             SEL4428Reader reader = GetReader();
             try

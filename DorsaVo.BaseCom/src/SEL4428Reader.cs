@@ -59,8 +59,7 @@ namespace DorsaVo.BaseCom
                 return new string[] { "" };
             }
             string txt = System.Text.Encoding.ASCII.GetString(btReaders);
-            string[] result = txt.Split('\0');
-            return result;
+            return txt.Split('\0');
         }
 
         /// <summary>

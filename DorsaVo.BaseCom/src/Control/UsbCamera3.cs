@@ -49,7 +49,7 @@ namespace DorsaVo.BaseCom.Control
             else
             {
                 // Example: control width 200 against panel width 400 gives 0.5.
-                picwcent = (double)w / (double)w2;
+                picwcent = (double)w / w2;
             }
         }
 
