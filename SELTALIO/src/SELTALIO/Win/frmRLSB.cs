@@ -6,6 +6,7 @@ using DevComponents.DotNetBar;
 using DorsaVo.BaseCom;
 using DorsaVo.BaseCom.Util;
 using SELTALIO.Win.BLL;
+using DorsaVo.BaseCom.Model;
 
 namespace SELTALIO.Win
 {
@@ -35,7 +36,7 @@ namespace SELTALIO.Win
         public string sbtype = "1";  //为1采集 为2比对
         AForgeViedioComClass viedio = new AForgeViedioComClass();
 
-        public DorsaVo.BaseCom.Model.BaseDataModel data;
+        public BaseDataModel data;
 
         /// <summary>
         /// 窗口显示时调用
@@ -239,7 +240,7 @@ namespace SELTALIO.Win
 
                 string localID = UploadUtil.SaveLocalFile(imgbuf);
                 //data
-                this.data = new DorsaVo.BaseCom.Model.BaseDataModel();
+                this.data = new BaseDataModel();
                 // The caller reads data after close: the saved photo id, plus the features as a
                 // Base64 string.
                 this.data.SetColumnValue("photo_local_id", localID); ;

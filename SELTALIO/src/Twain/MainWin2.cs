@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using DorsaVo.BaseCom.Model;
+using DorsaVo.BaseCom.Util;
 
 namespace Twain
 {
     public partial class MainWin : Form
     {
-        public List<DorsaVo.BaseCom.Model.BaseDataModel> DocumentList;
+        public List<BaseDataModel> DocumentList;
         public bool IsComplete = false;
         private Twain.MyControls.ImgDealControl imgDealControl;
         private Twain.MyControls.Twain twain;
@@ -53,7 +55,7 @@ namespace Twain
         {
             for (int i = 0; i < DocumentList.Count; i++)
             {
-                DorsaVo.BaseCom.Model.BaseDataModel doc = DocumentList[i];
+                BaseDataModel doc = DocumentList[i];
                 TreeNode tnD = new TreeNode();
                 tnD.Tag = doc;
                 tnD.Text = doc.GetValueStr("name");
@@ -159,7 +161,7 @@ namespace Twain
             int haveNum = 0;
             for (int i = 0; i < DocumentList.Count; i++)
             {
-                DorsaVo.BaseCom.Model.BaseDataModel doc = DocumentList[i];
+                BaseDataModel doc = DocumentList[i];
                 string capPath = doc.GetValueStr("name");
                 // This relies on the tree holding one root per document, in DocumentList order, as
                 // InitFormShow builds it.
@@ -211,7 +213,7 @@ namespace Twain
             // nothing and leaves DocumentList unchanged.
             for (int i = 0; i < DocumentList.Count; i++)
             {
-                DorsaVo.BaseCom.Model.BaseDataModel doc = DocumentList[i];
+                BaseDataModel doc = DocumentList[i];
                 TreeNode tnD = tvCatalog.Nodes[i];
                 // There is one slot per page, and a page without an image leaves null, which
                 // string.Join writes as empty. This keeps ids aligned with page positions; for
@@ -435,7 +437,7 @@ namespace Twain
             Image img = null;
             try
             {
-                img = DorsaVo.BaseCom.Util.FileTools.ImageFromFile(fileName);
+                img = FileTools.ImageFromFile(fileName);
             }
             catch (Exception ex)
             {
@@ -547,10 +549,9 @@ namespace Twain
 
         private bool CheckDIsLock(TreeNode tnD)
         {
-            DorsaVo.BaseCom.Model.BaseDataModel doc = (DorsaVo.BaseCom.Model.BaseDataModel)tnD.Tag;
+            BaseDataModel doc = (BaseDataModel)tnD.Tag;
             string s_pages = doc.GetValueStr("pages").Trim();
-            bool isLock = (s_pages != "" && s_pages != "n");
-            return isLock;
+            return s_pages != "" && s_pages != "n";
         }
 
         private void tvCatalog_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)

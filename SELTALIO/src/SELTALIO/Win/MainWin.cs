@@ -436,8 +436,7 @@ namespace SELTALIO.Win
             {
                 return "";
             }
-            string jstr = (WebTools.ConvertToJsonStr(_emp));
-            return jstr;
+            return WebTools.ConvertToJsonStr(_emp);
         }
 
         /// <summary>
@@ -462,8 +461,7 @@ namespace SELTALIO.Win
             }
             else
             {
-                var jstr = (WebTools.ConvertToJsonStr(_emp));
-                return jstr;
+                return WebTools.ConvertToJsonStr(_emp);
             }
         }
         public string getKsZW2()
@@ -477,8 +475,7 @@ namespace SELTALIO.Win
             {
                 return "";
             }
-            var jstr = (WebTools.ConvertToJsonStr(_emp));
-            return jstr;
+            return WebTools.ConvertToJsonStr(_emp);
         }
         public string getKsZW3()
         {
@@ -491,8 +488,7 @@ namespace SELTALIO.Win
             {
                 return "";
             }
-            var jstr = (WebTools.ConvertToJsonStr(_emp));
-            return jstr;
+            return WebTools.ConvertToJsonStr(_emp);
         }
         public string getKsZWOther(string sbnum)
         {
@@ -505,8 +501,7 @@ namespace SELTALIO.Win
             {
                 return "";
             }
-            var jstr = (WebTools.ConvertToJsonStr(_emp));
-            return jstr;
+            return WebTools.ConvertToJsonStr(_emp);
         }
 
         /// <summary>
@@ -523,8 +518,7 @@ namespace SELTALIO.Win
             {
                 return "";
             }
-            var jstr = (WebTools.ConvertToJsonStr(_emp));
-            return jstr;
+            return WebTools.ConvertToJsonStr(_emp);
         }
 
         public void checkZW(string sbnum, string zw)
@@ -1285,8 +1279,7 @@ namespace SELTALIO.Win
             try
             {
                 var localfileid = UploadUtil.GetLocalFileName(local_id);
-                var base64str = FileTools.ConvertToBase64Str(File.ReadAllBytes(localfileid));
-                return base64str;
+                return FileTools.ConvertToBase64Str(File.ReadAllBytes(localfileid));
             }
             catch (Exception)
             {
@@ -1393,8 +1386,7 @@ namespace SELTALIO.Win
         {
             try
             {
-                byte[] b = FileTools.ConvertFromBase64Str(str);
-                return b;
+                return FileTools.ConvertFromBase64Str(str);
             }
             catch (Exception)
             {

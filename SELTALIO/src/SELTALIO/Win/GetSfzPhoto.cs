@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DorsaVo.BaseCom.Util;
 using SELTALIO.Win.BLL;
+using DorsaVo.BaseCom.Model;
 
 namespace SELTALIO.Win
 {
@@ -12,7 +13,7 @@ namespace SELTALIO.Win
     /// </summary>
     public class GetSfzPhoto : Form
     {
-        public DorsaVo.BaseCom.Model.BaseDataModel data;
+        public BaseDataModel data;
         private Button btnOK;
         private Button btnCancle;
         protected Control camera;
@@ -78,7 +79,7 @@ namespace SELTALIO.Win
             FileTools.ImageWaterMarkDateTime(img);//图象加水印
             byte[] photobuffer = FileTools.ConvertImageToBuffer(img);
             img.Dispose();
-            this.data = new DorsaVo.BaseCom.Model.BaseDataModel();
+            this.data = new BaseDataModel();
             this.data.SetColumnValue("photo_local_id", UploadUtil.SaveLocalFile(photobuffer));
             this.Close();
         }

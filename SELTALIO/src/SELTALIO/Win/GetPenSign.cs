@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using DorsaVo.BaseCom.Util;
 using SELTALIO.Win.BLL;
+using DorsaVo.BaseCom.Model;
 
 namespace SELTALIO.Win
 {
@@ -48,7 +49,7 @@ namespace SELTALIO.Win
             return flag.ToString();
         }
 
-        public DorsaVo.BaseCom.Model.BaseDataModel data;
+        public BaseDataModel data;
 
         public GetPenSign()
         {
@@ -121,7 +122,7 @@ namespace SELTALIO.Win
 
             string localID = UploadUtil.SaveLocalFile(imgbuf);
             //data
-            this.data = new DorsaVo.BaseCom.Model.BaseDataModel();
+            this.data = new BaseDataModel();
             this.data.SetColumnValue("photo_local_id", localID); ;
             // The Base64 text is stored as the control returned it, next to the id of the saved
             // file.

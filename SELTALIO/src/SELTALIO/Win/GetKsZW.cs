@@ -1,6 +1,7 @@
 using System;
 using DorsaVo.BaseCom.Util;
 using SELTALIO.Win.BLL;
+using DorsaVo.BaseCom.Model;
 
 namespace SELTALIO.Win
 {
@@ -12,7 +13,7 @@ namespace SELTALIO.Win
         /// <summary>
         /// Set only after a successful OK; it stays null after Cancel.
         /// </summary>
-        public DorsaVo.BaseCom.Model.BaseDataModel data;
+        public BaseDataModel data;
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Button btnOK;
         private System.Windows.Forms.Button btnCancle;
@@ -65,7 +66,7 @@ namespace SELTALIO.Win
 
         private void btnOK_Click(object sender, System.EventArgs e)
         {
-            DorsaVo.BaseCom.Model.BaseDataModel vals = zhiWenYi_Base1.GetValues();
+            BaseDataModel vals = zhiWenYi_Base1.GetValues();
             if (vals == null)
             {
                 System.Windows.Forms.MessageBox.Show("未录制指纹信息");
@@ -97,7 +98,7 @@ namespace SELTALIO.Win
             var key = UploadUtil.SaveLocalFile(photobuffor);//保存到本地
 
             vals.SetColumnValue("sf_photo_local_id", key);
-            data = vals as DorsaVo.BaseCom.Model.BaseDataModel;
+            data = vals;
             Close();
         }
         private void btnCancle_Click(object sender, System.EventArgs e)

@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
+using DorsaVo.BaseCom.Model;
 
 namespace SELTALIO.Win
 {
@@ -18,7 +19,7 @@ namespace SELTALIO.Win
         /// Set only by a successful OK; it stays null after Cancel or any other close, so callers
         /// can test it for null.
         /// </summary>
-        public DorsaVo.BaseCom.Model.BaseDataModel data;
+        public BaseDataModel data;
         private IContainer components;
         private Button btnOK;
         private Button btnCancle;
@@ -298,7 +299,7 @@ namespace SELTALIO.Win
             vals.SetColumnValue("face_data", FileTools.ConvertToBase64Str(_Face_Buffer));
             vals.SetColumnValue("sf_photo_local_id", Face_key);
 
-            data = vals as DorsaVo.BaseCom.Model.BaseDataModel;
+            data = vals;
             Close();
         }
 
