@@ -55,7 +55,7 @@ namespace SELTALIO.Win
             int WS_MINIMIZEBOX = 0x00020000;
             if (config.ishidewinborder == "1")
             {
-                this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+                this.FormBorderStyle = FormBorderStyle.None;
                 if (config.windowstate != "3")  //最大化时会遮挡工作列表，采用这种方式进行修正
                 {
                     this.MaximumSize = new Size(SystemInformation.WorkingArea.Width, SystemInformation.WorkingArea.Height);
@@ -67,15 +67,15 @@ namespace SELTALIO.Win
 
             this.WindowState = (config.windowstate != "1" ? FormWindowState.Maximized : FormWindowState.Normal);
 
-            string startpath = System.Windows.Forms.Application.StartupPath;
+            string startpath = Application.StartupPath;
             if (startpath.IndexOf(',') >= 0)
             {
-                System.Windows.Forms.MessageBox.Show("请勿将程序放至带逗号的文件路径下");
+                MessageBox.Show("请勿将程序放至带逗号的文件路径下");
                 return;
             }
             try
             {
-                Directory.Delete(Path.Combine(System.Windows.Forms.Application.StartupPath, "temps"), true);
+                Directory.Delete(Path.Combine(Application.StartupPath, "temps"), true);
             }
             catch
             {
@@ -84,7 +84,7 @@ namespace SELTALIO.Win
             string url = config.weburl;
             if (url == "test.html")
             {
-                url = Path.Combine(System.Windows.Forms.Application.StartupPath, url);
+                url = Path.Combine(Application.StartupPath, url);
             }
 
             this.InitChromeWeb(url);
@@ -160,7 +160,7 @@ namespace SELTALIO.Win
             {
                 this.Invoke((Action)(() =>
                 {
-                    System.Windows.Forms.MessageBox.Show("无法开启本地文件服务监听，部分功能显示将不正常");
+                    MessageBox.Show("无法开启本地文件服务监听，部分功能显示将不正常");
                 }));
             }
         }
@@ -198,30 +198,30 @@ namespace SELTALIO.Win
         /// </summary>
         private bool InitIEWeb(string url)
         {
-            wbMain_IE = new System.Windows.Forms.WebBrowser();
+            wbMain_IE = new WebBrowser();
 
             int ieversion = wbMain_IE.Version.Major;
             if (ieversion < 8)
             {
-                System.Windows.Forms.MessageBox.Show("请安装IE8或以上版本浏览器");
+                MessageBox.Show("请安装IE8或以上版本浏览器");
                 return false;
             }
 
             wbMain_IE.AllowWebBrowserDrop = false;
             wbMain_IE.IsWebBrowserContextMenuEnabled = false;   //取消右键菜单
             wbMain_IE.ObjectForScripting = this;
-            wbMain_IE.PreviewKeyDown += new System.Windows.Forms.PreviewKeyDownEventHandler(wbMain_IE_PreviewKeyDown);
+            wbMain_IE.PreviewKeyDown += new PreviewKeyDownEventHandler(wbMain_IE_PreviewKeyDown);
             wbMain_IE.Dock = DockStyle.Fill;
             wbMain_IE.Navigate(url);
             this.Controls.Add(wbMain_IE);
             return true;
         }
 
-        private void wbMain_IE_PreviewKeyDown(object sender, System.Windows.Forms.PreviewKeyDownEventArgs e)
+        private void wbMain_IE_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
         {
-            if (!e.IsInputKey && e.KeyCode != System.Windows.Forms.Keys.Tab)
+            if (!e.IsInputKey && e.KeyCode != Keys.Tab)
             {
-                if (e.KeyCode == System.Windows.Forms.Keys.C || e.KeyCode == System.Windows.Forms.Keys.V)
+                if (e.KeyCode == Keys.C || e.KeyCode == Keys.V)
                 {
                     if (e.Control)  //为了使复制粘贴可以进行
                     {
@@ -246,12 +246,11 @@ namespace SELTALIO.Win
         {
             CefSharp.BrowserSettings setting = new CefSharp.BrowserSettings();
             CefSharp.WinForms.WebView web = new CefSharp.WinForms.WebView(url, setting);
-            web.Dock = System.Windows.Forms.DockStyle.Fill;
+            web.Dock = DockStyle.Fill;
 
             web.RegisterJsObject("external", this);
             web.LoadCompleted += wbMain_LoadCompleted;
-            System.Windows.Forms.Form form = this;
-            form.Controls.Add(web);
+            this.Controls.Add(web);
 
             this.wbMain = web;
         }
@@ -787,17 +786,17 @@ namespace SELTALIO.Win
         }
         private void _PrintModelDesign(string printnum, params string[] jsonstrs)
         {
-            string modelpath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "printmodel");
-            if (!System.IO.Directory.Exists(modelpath))
+            string modelpath = Path.Combine(Application.StartupPath, "printmodel");
+            if (!Directory.Exists(modelpath))
             {
-                System.IO.Directory.CreateDirectory(modelpath);
+                Directory.CreateDirectory(modelpath);
             }
-            string modelfile = System.IO.Path.Combine(modelpath, printnum + ".frx");
+            string modelfile = Path.Combine(modelpath, printnum + ".frx");
             Report report = new Report();
-            if (!System.IO.File.Exists(modelfile))
+            if (!File.Exists(modelfile))
             {
-                var mareg = System.Windows.Forms.MessageBox.Show("无打印模版文件" + printnum + ".frx，是否创建新的模版文件？", "模版设计警告", System.Windows.Forms.MessageBoxButtons.YesNoCancel);
-                if (!(mareg == System.Windows.Forms.DialogResult.Yes))
+                var mareg = MessageBox.Show("无打印模版文件" + printnum + ".frx，是否创建新的模版文件？", "模版设计警告", MessageBoxButtons.YesNoCancel);
+                if (!(mareg == DialogResult.Yes))
                 {
                     return;
                 }
@@ -980,13 +979,13 @@ namespace SELTALIO.Win
 
         private Report _GetReport(string printnum, params string[] jsonstrs)
         {
-            string modelpath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "printmodel");
-            if (!System.IO.Directory.Exists(modelpath))
+            string modelpath = Path.Combine(Application.StartupPath, "printmodel");
+            if (!Directory.Exists(modelpath))
             {
-                System.IO.Directory.CreateDirectory(modelpath);
+                Directory.CreateDirectory(modelpath);
             }
-            string modelfile = System.IO.Path.Combine(modelpath, printnum + ".frx");
-            if (!System.IO.File.Exists(modelfile))
+            string modelfile = Path.Combine(modelpath, printnum + ".frx");
+            if (!File.Exists(modelfile))
             {
                 this._PrintModelDesign(printnum, jsonstrs);
                 return null;
@@ -1141,8 +1140,8 @@ namespace SELTALIO.Win
             }
             catch (Exception ex)
             {
-                System.Windows.Forms.MessageBox.Show("登录失败：" + ex.Message);
-                System.Windows.Forms.Application.Exit();
+                MessageBox.Show("登录失败：" + ex.Message);
+                Application.Exit();
             }
         }
 
@@ -1155,11 +1154,11 @@ namespace SELTALIO.Win
             try
             {
                 string savepath = "";
-                System.Windows.Forms.SaveFileDialog sfd = new System.Windows.Forms.SaveFileDialog();
+                SaveFileDialog sfd = new SaveFileDialog();
                 sfd.FileName = filename;
                 string flt = "*" + Path.GetExtension(filename);
                 sfd.Filter = flt + "|" + flt + "|所有文件（*.*）|*.*";
-                if (sfd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                if (sfd.ShowDialog() == DialogResult.OK)
                 {
                     savepath = sfd.FileName;
                 }
@@ -1175,7 +1174,7 @@ namespace SELTALIO.Win
             }
             catch (Exception ex)
             {
-                System.Windows.Forms.MessageBox.Show("下载文件失败：" + ex.Message);
+                MessageBox.Show("下载文件失败：" + ex.Message);
             }
             return _flag;
         }
@@ -1187,7 +1186,7 @@ namespace SELTALIO.Win
         {
             msg = this._GetTrueString(msg);
             caption = this._GetTrueString(caption);
-            System.Windows.Forms.MessageBox.Show(msg, caption);
+            MessageBox.Show(msg, caption);
         }
 
         /// <summary>
@@ -1199,7 +1198,7 @@ namespace SELTALIO.Win
             caption = this._GetTrueString(caption);
 
             bool flag = false;
-            flag = (System.Windows.Forms.MessageBox.Show(msg, caption, MessageBoxButtons.OKCancel) == DialogResult.OK);
+            flag = (MessageBox.Show(msg, caption, MessageBoxButtons.OKCancel) == DialogResult.OK);
             if (!flag)
             {
                 return "0";

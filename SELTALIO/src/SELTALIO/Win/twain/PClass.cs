@@ -34,8 +34,7 @@ namespace SELTALIO.Win.twain
             {
                 try
                 {
-                    Image img2 = FileTools.ImageFromFile(UploadUtil.GetLocalFileName(_local_id));
-                    img = img2;
+                    img = FileTools.ImageFromFile(UploadUtil.GetLocalFileName(_local_id));
                 }
                 catch
                 {
